@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Move_Editor.Script
+{
+    public class SearchUnit : MonoBehaviour
+    {
+        public GameObject dropdownper;
+        public void OnVc(string value)
+        {
+            List<string> keys = new List<string>();
+            foreach (string key in PerUnits.units.Keys)
+                if (key.ToUpper().Contains(value.ToUpper()))
+                    keys.Add(key);
+            dropdownper.gameObject.GetComponentInChildren<Dropdown>().options.Clear();
+            if (value == "")
+            {
+                foreach (string key2 in PerUnits.units.Keys)
+                {
+                    Dropdown.OptionData optionData = new Dropdown.OptionData();
+                    optionData.text = key2;
+                    dropdownper.gameObject.GetComponentInChildren<Dropdown>().options.Add(optionData);
+                }
+            }
+            if (keys.Count == 0)
+            {
+                dropdownper.transform.GetChild(0).GetComponent<Text>().text = "";
+                return;
+            }
+            dropdownper.gameObject.GetComponentInChildren<Dropdown>().value = PerUnits.units.Keys.ToList().IndexOf(keys[0]);
+            dropdownper.transform.GetChild(0).GetComponent<Text>().text = keys[0];
+            foreach (string key3 in keys)
+            {
+                Dropdown.OptionData optionData2 = new Dropdown.OptionData();
+                optionData2.text = key3;
+                dropdownper.gameObject.GetComponentInChildren<Dropdown>().options.Add(optionData2);
+            }
+        }
+    }
+}

@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using DM;
+using Landfall.TABS;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Move_Editor.Script
+{
+    public class ShowMove : MonoBehaviour
+    {
+        public MoveEditorCore editorCore;
+
+        private List<string> Logs;
+
+        private float ShowCD;
+
+        private int index;
+        
+        public string RedText(string text)
+        {
+            return "<color=red>" + text + "</color>";
+        }
+        public void Update()
+        {
+            string Move = "";
+            Move += "Name:"+((editorCore.Name.GetComponentInChildren<InputField>().text == null)
+                ? "\n"
+                : (editorCore.Name.GetComponentInChildren<InputField>().text + "\n"));
+            Move += "ID:(" + (string.IsNullOrEmpty(editorCore.ModID.GetComponentInChildren<InputField>().text) ? "?," : (editorCore.ModID.GetComponentInChildren<InputField>().text+",")) + (string.IsNullOrEmpty(editorCore.ID.GetComponentInChildren<InputField>().text)?"?)":(editorCore.ID.GetComponentInChildren<InputField>().text+")"));
+            if (string.IsNullOrEmpty(editorCore.ModID.GetComponentInChildren<InputField>().text) ||
+                string.IsNullOrEmpty(editorCore.ID.GetComponentInChildren<InputField>().text))
+                Move += RedText("Error ID!!!") + "\n";
+            if(!(string.IsNullOrEmpty(editorCore.ModID.GetComponentInChildren<InputField>().text) ||
+                 string.IsNullOrEmpty(editorCore.ID.GetComponentInChildren<InputField>().text)))
+            {
+                int ModI = 0;
+                int ItI = 0;
+                string tex = editorCore.ModID.GetComponentInChildren<InputField>().text;
+                string tex2 = editorCore.ID.GetComponentInChildren<InputField>().text;
+                if (Int32.TryParse(tex, out ModI) && Int32.TryParse(tex2, out ItI))
+                {
+                    DatabaseID key = new DatabaseID(ModI,ItI);
+                    Dictionary<DatabaseID, GameObject> dictionary = (Dictionary<DatabaseID, GameObject>)typeof(LandfallContentDatabase).GetField("m_combatMoves",
+                        BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ContentDatabase.Instance().LandfallContentDatabase);
+                    if (dictionary.ContainsKey(key))
+                        Move += RedText("Duplicate ID!!!") + "\n";
+                    else
+                    {
+                        Move += "<color=green>Useable ID</color>\n";
+                    }
+                }
+                else
+                {
+                    Move += RedText("Error ID!!!") + "\n";
+                }
+            }
+            Move += "PerMove:" + (editorCore.laukey.ContainsKey(editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text].GetComponentInChildren<Landfall.TABS.UnitEditor.SpecialAbility>().Entity.Name) ? (editorCore.laukey[editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text].GetComponentInChildren<Landfall.TABS.UnitEditor.SpecialAbility>().Entity.Name]) : (editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text].GetComponentInChildren<Landfall.TABS.UnitEditor.SpecialAbility>().Entity.Name))+(MoveEditor.permoves.ContainsValue(editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text])? "<color=green>Useable Move</color>":RedText("Errror Move")) +"\n" ;
+            if(editorCore.PerUnit.GetComponentInChildren<CanvasGroup>().alpha==0)
+            Move +="PerUnit:"+ RedText("NO") +"\n";
+            else
+            Move +="PerUnit:"+ (editorCore.laukey.ContainsKey(PerUnits.units[editorCore.PerUnit.GetComponentInChildren<Dropdown>().options[editorCore.PerUnit.GetComponentInChildren<Dropdown>().value].text].Entity.Name)? (editorCore.laukey[PerUnits.units[editorCore.PerUnit.GetComponentInChildren<Dropdown>().options[editorCore.PerUnit.GetComponentInChildren<Dropdown>().value].text].Entity.Name]) :(PerUnits.units[editorCore.PerUnit.GetComponentInChildren<Dropdown>().options[editorCore.PerUnit.GetComponentInChildren<Dropdown>().value].text].Entity.Name))+"\n";
+            if(editorCore.PerObejcettoSpawn.GetComponentInChildren<CanvasGroup>().alpha==0)
+            Move +="PerObject:"+ RedText("NO") +"\n";
+            else
+            Move +="PerObject:"+ (editorCore.laukey.ContainsKey(editorCore.PerObejcettoSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text].name)? (editorCore.laukey[editorCore.PerObejcettoSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text].name]) :(editorCore.PerObejcettoSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text].name))+(MoveEditor.perObjects.ContainsValue(editorCore.PerObejcettoSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text])?"<color=green>Useable Object</color>":RedText("Error Object"))+"\n";
+            if(editorCore.Force.GetComponentInChildren<CanvasGroup>().alpha==0)
+            Move +="Force:"+ RedText("NO") +"\n";
+            else
+            Move +="Force:"+ ((editorCore.Force.GetComponentInChildren<InputField>().text == null)
+                    ? "\n"
+                    : (editorCore.Force.GetComponentInChildren<InputField>().text + "\n"));
+            if(editorCore.CD.GetComponentInChildren<CanvasGroup>().alpha==0)
+            Move +="CD:"+ RedText("NO") +"\n";
+            else
+            Move +="CD:"+ ((editorCore.CD.GetComponentInChildren<InputField>().text == null)
+                    ? "\n"
+                    : (editorCore.CD.GetComponentInChildren<InputField>().text + "\n"));
+            if(editorCore.ScreenSh.GetComponentInChildren<CanvasGroup>().alpha==0)
+            Move +="ScreensShake:"+ RedText("NO") +"\n";
+            else
+            Move +="ScreensShake:"+ ((editorCore.ScreenSh.GetComponentInChildren<InputField>().text == null)
+                    ? "\n"
+                    : (editorCore.ScreenSh.GetComponentInChildren<InputField>().text + "\n"));
+            if(editorCore.Damage.GetComponentInChildren<CanvasGroup>().alpha==0)
+            Move +="Damage:"+ RedText("NO") +"\n";
+            else
+            Move +="Damage:"+ ((editorCore.Damage.GetComponentInChildren<InputField>().text == null)
+                    ? "\n"
+                    : (editorCore.Damage.GetComponentInChildren<InputField>().text + "\n"));
+            if(Logs!=null&&Logs.Count>0)
+            {
+                ShowCD -= Time.deltaTime;
+                if (ShowCD <= 0 && Logs.Count>index+1)
+                {
+                    ShowCD = 3;
+                    index += 1;
+                }else if (ShowCD <= 0 && Logs.Count<=index+1)
+                {
+                    ShowCD = 3;
+                }
+                Move +="Log:"+ Logs[index];
+            }
+
+            this.transform.GetChild(1).GetComponentInChildren<Text>().text = Move;
+        }
+
+        void Start()
+        {
+            this.index = 0;
+            this.ShowCD = 3;
+            Logs = new List<string>();
+        }
+
+        public void Log(string log)
+        {
+            Logs.Add(log);
+        }
+    }
+}
