@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using BepInEx;
 using System.Reflection;
-using Harmony;
 using System.Diagnostics;
 using Landfall.TABS;
 using Landfall.TABS.UnitEditor;

@@ -148,6 +148,7 @@ namespace Move_Editor
                 perunits.Add(key, item);
             }
 
+            SpawnPer();
             EditorPath = Path.Combine(Paths.PluginPath, "Moves");
             MovePath = Path.Combine(EditorPath, "MyMoves");
             IconPath = Path.Combine(EditorPath, "Icons");
@@ -161,6 +162,16 @@ namespace Move_Editor
 
         public void ReaderStart()
         {
+            if (pool == null)
+            {
+                pool = new GameObject();
+                pool.name = "pool";
+                pool.hideFlags = HideFlags.DontSave;
+                DontDestroyOnLoad(pool);
+                pool.SetActive(false);
+            }
+            if (moves == null)
+                moves = new List<GameObject>();
             for (int i = 0; i < allmoves.Length; i++)
             {
                 List<string> moves = new List<string>();
@@ -175,6 +186,7 @@ namespace Move_Editor
             {
                 ReadMove(readers[i]);
             }
+            readers.Clear();
         }
 
         public List<ReaderTexttoJson> readers = new List<ReaderTexttoJson>();
@@ -210,16 +222,6 @@ namespace Move_Editor
 
         public void ReadMove(ReaderTexttoJson move)
         {
-            if (pool == null)
-            {
-                pool = new GameObject();
-                pool.name = "pool";
-                pool.hideFlags = HideFlags.DontSave;
-                DontDestroyOnLoad(pool);
-                pool.SetActive(false);
-            }
-            if (moves == null)
-                moves = new List<GameObject>();
             string name = "";
             string pername = "";
             string Spawn = "";

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using BepInEx;
 using Landfall.TABS;
-using Landfall.TABS.AI.Components;
 using Move_Editor;
 using Move_Editor.Script;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Landfall.TABS;
-using Landfall.TABS.AI.Components;
 using Landfall.TABS.UnitEditor;
 using System.Collections.Generic;
 using TMPro;

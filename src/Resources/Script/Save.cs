@@ -1,6 +1,5 @@
 using Landfall.TABS;
 using Landfall.TABS.UnitEditor;
-using MoveLib;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,9 +14,9 @@ public class Save : MonoBehaviour
     }
     public void SaveMove()
     {
-        if (!Directory.Exists(BepInEx.Paths.PluginPath + "\\Moves")) Directory.CreateDirectory(BepInEx.Paths.PluginPath + "\\Moves");
-        if (!Directory.Exists(BepInEx.Paths.PluginPath + "\\Moves\\MyMoves")) Directory.CreateDirectory(BepInEx.Paths.PluginPath + "\\Moves\\MyMoves");
-        StreamWriter sw = System.IO.File.CreateText(BepInEx.Paths.PluginPath + "\\Moves\\MyMoves\\" + editorCore.Name.GetComponentInChildren<InputField>().text + ".move");
+        if (!Directory.Exists(Path.Combine(BepInEx.Paths.PluginPath, "Moves"))) Directory.CreateDirectory(Path.Combine(BepInEx.Paths.PluginPath, "Moves"));
+        if (!Directory.Exists(Path.Combine(BepInEx.Paths.PluginPath, "Moves", "MyMoves"))) Directory.CreateDirectory(Path.Combine(BepInEx.Paths.PluginPath, "Moves", "MyMoves"));
+        StreamWriter sw = System.IO.File.CreateText(Path.Combine(BepInEx.Paths.PluginPath, "Moves", "MyMoves", editorCore.Name.GetComponentInChildren<InputField>().text + ".move"));
         Debug.Log("CreateText:" + editorCore.Name.GetComponentInChildren<InputField>().text + ".move");
         if (editorCore.Name.GetComponentInChildren<InputField>().text != null)
         {
@@ -81,7 +80,7 @@ public class Save : MonoBehaviour
         #endregion
         sw.Close();
         editorCore.ShowK.GetComponentInChildren<ShowMove>().Log("<color=green>Write Move Successfully!</color>\n");
-        if (EditorStart.moveeditor.ReadMoveCanlog(new ReaderTexttoJson(new StreamReader(BepInEx.Paths.PluginPath + "\\Moves\\MyMoves\\" + editorCore.Name.GetComponentInChildren<InputField>().text + ".move"))))
+        if (EditorStart.moveeditor.ReadMoveCanlog(new ReaderTexttoJson(new StreamReader(Path.Combine(BepInEx.Paths.PluginPath, "Moves", "MyMoves", editorCore.Name.GetComponentInChildren<InputField>().text + ".move")))))
         {
             editorCore.ShowK.GetComponentInChildren<ShowMove>().Log("<color=green>Read Move Successfully!</color>\n");
         }
