@@ -33,7 +33,7 @@ public class StartTests
         {
             Game.WriteMove(folder, "Firestorm", "\"ModID\"=7", "\"ID\"=1", "\"PerMove\"=MOVE_FIREBALL", "\"PerSpawn\"=E_Blast",
                 "\"CD\"=1.5", "\"Damage\"=900", "\"SC\"=", "\"SetColor?\"=True", "\"UseParticle?\"=False", "\"Color\"=1,0,0,0.5");
-            Game.WriteMove(folder, "Knights", "\"ModID\"=7", "\"ID\"=2", "\"PerMove\"=MOVE_SUMMON", "\"PerUnitId\"=UNIT_KNIGHT", "\"Damage\"=", "\"SC\"=", "\"SetColor?\"=False");
+            Game.WriteMove(folder, "Peasants", "\"ModID\"=7", "\"ID\"=2", "\"PerMove\"=MOVE_SUMMON", "\"PerUnitId\"=UNIT_PEASANT", "\"Damage\"=", "\"SC\"=", "\"SetColor?\"=False");
             Game.WriteMove(folder, "Lost", "\"ModID\"=7", "\"ID\"=3", "\"PerMove\"=MOVE_NONE");
             Directory.CreateDirectory(Path.Combine(Game.Plugins(folder), "Moves", "Icons"));
             File.WriteAllBytes(Path.Combine(Game.Plugins(folder), "Moves", "Icons", "Firestorm.png"), new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 32, 0, 0, 0, 16 });
@@ -54,10 +54,10 @@ public class StartTests
             Assert.Equal(new[] { 1.5f, 1.5f, 1.5f, 0f }, new[] { cooldown.counter, cooldown.value, cooldown.cooldownRange, cooldown.extraRandomCooldown });
             Assert.Equal("MOVE_FIREBALL", MoveEditor.permoves["MOVE_FIREBALL"].GetComponent<SpecialAbility>().Entity.Name);
 
-            GameObject knights = Game.CombatMoves()[new DatabaseID(7, 2)];
-            Assert.Equal("UNIT_KNIGHT", knights.GetComponent<UnitSpawner>().unitBlueprint.Entity.Name);
+            GameObject peasants = Game.CombatMoves()[new DatabaseID(7, 2)];
+            Assert.Equal("UNIT_PEASANT", peasants.GetComponent<UnitSpawner>().unitBlueprint.Entity.Name);
             string output = Game.Output.ToString();
-            Assert.True(output.IndexOf("content refresh") < output.LastIndexOf("[MoveEditor:NorriRo]Knights"));
+            Assert.True(output.IndexOf("content refresh") < output.LastIndexOf("[MoveEditor:NorriRo]Peasants"));
             Assert.False(Game.CombatMoves().ContainsKey(new DatabaseID(7, 3)));
             Assert.Equal(2, MoveEditor.moves.Count);
             Game.NoException();

@@ -48,8 +48,8 @@ public static class TABSGame
         GameObject holder = new GameObject("Content");
         holder.SetActive(false);
         Object.DontDestroyOnLoad(holder);
-        UnitBlueprint peasant = Blueprint("UNIT_PEASANT", "Peasant", 1);
-        Blueprint("UNIT_KNIGHT", "Knight", 2);
+        Blueprint("UNIT_PEASANT", "Peasant", 1);
+        UnitBlueprint knight = Blueprint("UNIT_KNIGHT", "Knight", 2);
 
         UnitEffectBase burn = Prefab(holder, "Burn").AddComponent<UnitEffectBase>();
         burn.gameObject.AddComponent<ParticleSystemRenderer>().materials = Materials();
@@ -61,7 +61,7 @@ public static class TABSGame
         Prefab(holder, "E_Blast").AddComponent<Explosion>().damage = 300f;
 
         Move(holder, "MOVE_FIREBALL", "Fireball", 1).AddComponent<SpawnObject>().objectToSpawn = fireball;
-        Move(holder, "MOVE_SUMMON", "Summon Peasant", 2).AddComponent<UnitSpawner>().unitBlueprint = peasant;
+        Move(holder, "MOVE_SUMMON", "Summon Knight", 2).AddComponent<UnitSpawner>().unitBlueprint = knight;
         Move(holder, "MOVE_DODGE", "Dodge", 3).AddComponent<DodgeMove>();
         GameObject stomp = Move(holder, "MOVE_STOMP", "Stomp", 4);
         stomp.AddComponent<AddScreensShake>();
