@@ -243,7 +243,7 @@ namespace Landfall.TABS
             while (owner && !owner.GetComponent<Unit>())
                 owner = owner.parent;
             DataHandler target = owner ? owner.GetComponent<Unit>().data.targetData : null;
-            string fired = "[TABS] " + gameObject.name + " fired by " + (owner ? owner.name : "nobody") + " at " + (target ? target.name : "nothing");
+            string fired = "[TABS] " + gameObject.name + " fired by " + (owner ? owner.name + " (" + owner.GetComponent<Unit>().team + ")" : "nobody") + " at " + (target ? target.name + " (" + target.unit.team + ")" : "nothing");
             foreach (SpawnObject spawn in GetComponentsInChildren<SpawnObject>())
                 fired += ", spawns " + spawn.objectToSpawn.name + " damage " + string.Join("/", spawn.objectToSpawn.GetComponentsInChildren<Explosion>().Select(e => e.damage));
             foreach (UnitSpawner spawner in GetComponentsInChildren<UnitSpawner>())
