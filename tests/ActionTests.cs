@@ -106,12 +106,14 @@ public class ActionTests
             Game.WriteMove(folder, "Sparks", "\"ModID\"=7", "\"ID\"=3", "\"PerMove\"=MOVE_STOMP", "\"Damage\"=5", "\"SC\"=2");
             Game.Editor(folder);
             GameObject before = Game.CombatMoves()[new DatabaseID(7, 2)];
+            Game.WriteMove(folder, "Dash", "\"ModID\"=7", "\"ID\"=4", "\"PerMove\"=MOVE_DODGE", "\"PerForce\"=3");
             Game.Click("Canvas/ReLoad");
             Game.Click("Canvas/ReLoad");
             Assert.False(before);
             Assert.Equal("Peasants", Game.CombatMoves()[new DatabaseID(7, 2)].GetComponent<SpecialAbility>().Entity.Name);
             Assert.Equal(2, Game.CombatMoves()[new DatabaseID(7, 3)].GetComponent<AddScreensShake>().amount);
-            Assert.Equal(2, MoveEditor.moves.Count);
+            Assert.Equal(3, Game.CombatMoves()[new DatabaseID(7, 4)].GetComponent<DodgeMove>().forceMultiplier);
+            Assert.Equal(3, MoveEditor.moves.Count);
             Game.NoException();
         });
     }

@@ -172,6 +172,7 @@ namespace Move_Editor
             }
             if (moves == null)
                 moves = new List<GameObject>();
+            allmoves = Directory.GetFiles(MovePath, "*.move");
             for (int i = 0; i < allmoves.Length; i++)
             {
                 List<string> moves = new List<string>();
