@@ -39,29 +39,44 @@ public static class Program
             Engine.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
             return;
         }
-        GameObject target = Find(rest, out string argument);
-        if (target == null || !"click type pick toggle show".Split(' ').Contains(verb))
+        if (!"click type pick toggle show".Split(' ').Contains(verb))
         {
-            Console.WriteLine(target == null ? "no object at " + rest : "unknown command " + verb);
+            Console.WriteLine("unknown command " + verb);
+            return;
+        }
+        GameObject target = Find(rest, out string argument);
+        if (target == null)
+        {
+            Console.WriteLine("no object at " + rest);
             return;
         }
         if (verb == "click")
-            target.GetComponentInChildren<Button>().onClick.Invoke();
+            Use(target.GetComponentInChildren<Button>(), button => button.onClick.Invoke());
         else if (verb == "type")
-            target.GetComponentInChildren<InputField>().text = argument;
+            Use(target.GetComponentInChildren<InputField>(), field => field.text = argument);
         else if (verb == "toggle")
-            target.GetComponentInChildren<Toggle>().isOn = argument == "on";
+            Use(target.GetComponentInChildren<Toggle>(), toggle => toggle.isOn = argument == "on");
         else if (verb == "pick")
-        {
-            Dropdown dropdown = target.GetComponentInChildren<Dropdown>();
-            int index = dropdown.options.FindIndex(o => o.text == argument);
-            if (index < 0)
-                Console.WriteLine("no option " + argument);
-            else
-                dropdown.value = index;
-        }
+            Use(target.GetComponentInChildren<Dropdown>(), dropdown => Pick(dropdown, argument));
         else
             Show(target);
+    }
+
+    static void Use<T>(T control, Action<T> use) where T : Component
+    {
+        if (control == null)
+            Console.WriteLine("no " + typeof(T).Name + " there");
+        else
+            use(control);
+    }
+
+    static void Pick(Dropdown dropdown, string option)
+    {
+        int index = dropdown.options.FindIndex(o => o.text == option);
+        if (index < 0)
+            Console.WriteLine("no option " + option);
+        else
+            dropdown.value = index;
     }
 
     // the longest leading words that name an object; the rest is the argument

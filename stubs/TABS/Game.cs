@@ -23,11 +23,6 @@ namespace Landfall.TABS
             m_modID = modID;
             m_ID = id;
         }
-
-        public override string ToString()
-        {
-            return "(" + m_modID + "," + m_ID + ")";
-        }
     }
 
     [Serializable]

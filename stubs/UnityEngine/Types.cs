@@ -41,11 +41,6 @@ namespace UnityEngine
         {
             return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ", " + z.ToString("F2") + ")";
-        }
     }
 
     [Serializable]
@@ -238,7 +233,7 @@ namespace UnityEngine
         {
             if (stream == null)
                 throw new ArgumentNullException(nameof(stream));
-            SceneManagement.SceneManager.scenes["MoveEditor"] = MoveEditorScene.Build;
+            SceneManagement.SceneManager.AddScene("MoveEditor", MoveEditorScene.Build);
             return new AssetBundle { name = "moveeditor" };
         }
     }
