@@ -12,8 +12,7 @@ public static class MoveEditorScene
         foreach (string name in new[] { "Per Move", "PerEx", "PerUnits" })
         {
             GameObject dropdown = Control(canvas, name);
-            dropdown.AddComponent<Dropdown>();
-            Child(dropdown, "Label").AddComponent<Text>();
+            dropdown.AddComponent<Dropdown>().captionText = Child(dropdown, "Label").AddComponent<Text>();
         }
         foreach (string name in new[] { "Text (3)", "Text (4)", "Text (5)", "Text (8)" })
             Control(canvas, name).AddComponent<Text>();

@@ -41,10 +41,11 @@ namespace UnityEngine.UI
     public class Dropdown : MonoBehaviour
     {
         private int m_Value;
+        public Text captionText;
         public List<OptionData> options = new List<OptionData>();
         public DropdownEvent onValueChanged = new DropdownEvent();
 
-        // kept within the options; with no options it is left alone
+        // kept within the options, shown in the caption; with no options it is left alone
         public int value
         {
             get { return m_Value; }
@@ -56,6 +57,8 @@ namespace UnityEngine.UI
                 if (value == m_Value)
                     return;
                 m_Value = value;
+                if (captionText)
+                    captionText.text = options[value].text;
                 onValueChanged.Invoke(value);
             }
         }
