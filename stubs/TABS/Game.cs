@@ -3,10 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Landfall.TABS;
-using Landfall.TABS.GameState;
-using Landfall.TABS.Services;
-using Landfall.TABS.UnitEditor;
-using Landfall.TABS.Workshop;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -35,7 +31,6 @@ namespace Landfall.TABS
 
     public interface IDatabaseEntity
     {
-        DatabaseEntity Entity { get; }
     }
 
     public enum Team
@@ -65,12 +60,7 @@ namespace Landfall.TABS
 
     public class UnitBlueprint : ScriptableObject, IDatabaseEntity
     {
-        public DatabaseEntity entity = new DatabaseEntity();
-
-        public DatabaseEntity Entity
-        {
-            get { return entity; }
-        }
+        public DatabaseEntity Entity = new DatabaseEntity();
 
         // a unit: Unit and its data on the root, a holding handler with two hands and a torso below
         public GameObject[] Spawn(Vector3 position, Quaternion rotation, Team team)
