@@ -20,6 +20,9 @@ public class ControlTests
             Assert.Equal(new[] { "Fireball", "Summon Knight", "Dodge", "Stomp" }, Options("Canvas/Per Move"));
             Assert.Equal(new[] { "E_Fireball", "E_Blast" }, Options("Canvas/PerEx"));
             Assert.Equal(new[] { "Peasant", "Knight" }, Options("Canvas/PerUnits"));
+            Game.Pick("Canvas/Per Move", "Summon Knight");
+            Game.Type("Canvas/search (2)", "kni");
+            Assert.Equal("Knight", Game.Choice("Canvas/PerUnits"));
             Game.Pick("Canvas/PerEx", "E_Blast");
             Game.Pick("Canvas/Per Move", "Summon Knight");
             Assert.Equal("Knight", Game.Choice("Canvas/PerUnits"));
@@ -35,15 +38,21 @@ public class ControlTests
         Game.Fresh(folder =>
         {
             Game.Editor(folder);
-            Game.Type("Canvas/search", "sTo");
-            Assert.Equal(new[] { "Stomp" }, Options("Canvas/Per Move"));
-            Assert.Equal("Stomp", Game.Find<Text>("Canvas/Per Move").text);
-            Assert.Equal("Stomp", Game.Choice("Canvas/Per Move"));
+            Game.Pick("Canvas/Per Move", "Stomp");
+            Game.Type("Canvas/search", "fIr");
+            Assert.Equal(new[] { "Fireball" }, Options("Canvas/Per Move"));
+            Assert.Equal("Fireball", Game.Find<Text>("Canvas/Per Move").text);
+            Assert.Equal("Fireball", Game.Choice("Canvas/Per Move"));
+            Game.Type("Canvas/search", "");
+            Assert.Equal(new[] { "Fireball", "Summon Knight", "Dodge", "Stomp" }, Options("Canvas/Per Move"));
             Game.Type("Canvas/search (2)", "zzz");
             Assert.Empty(Options("Canvas/PerUnits"));
             Assert.Equal("", Game.Find<Text>("Canvas/PerUnits").text);
             Game.Type("Canvas/search (2)", "");
-            Assert.Equal(new[] { "Peasant", "Knight" }, Options("Canvas/PerUnits").Distinct());
+            Assert.Equal(new[] { "Peasant", "Knight" }, Options("Canvas/PerUnits"));
+            Game.Pick("Canvas/Per Move", "Summon Knight");
+            Game.Type("Canvas/search (2)", "kni");
+            Assert.Equal("Knight", Game.Choice("Canvas/PerUnits"));
             Game.Type("Canvas/search (1)", "blast");
             Assert.Equal(new[] { "E_Blast" }, Options("Canvas/PerEx"));
             Game.NoException();

@@ -16,21 +16,11 @@ namespace Move_Editor.Script
                 if (key.ToUpper().Contains(value.ToUpper()))
                     keys.Add(key);
             dropdownper.gameObject.GetComponentInChildren<Dropdown>().options.Clear();
-            if (value == "")
-            {
-                foreach (string key2 in PerUnits.units.Keys)
-                {
-                    Dropdown.OptionData optionData = new Dropdown.OptionData();
-                    optionData.text = key2;
-                    dropdownper.gameObject.GetComponentInChildren<Dropdown>().options.Add(optionData);
-                }
-            }
             if (keys.Count == 0)
             {
                 dropdownper.transform.GetChild(0).GetComponent<Text>().text = "";
                 return;
             }
-            dropdownper.gameObject.GetComponentInChildren<Dropdown>().value = PerUnits.units.Keys.ToList().IndexOf(keys[0]);
             dropdownper.transform.GetChild(0).GetComponent<Text>().text = keys[0];
             foreach (string key3 in keys)
             {
@@ -38,6 +28,7 @@ namespace Move_Editor.Script
                 optionData2.text = key3;
                 dropdownper.gameObject.GetComponentInChildren<Dropdown>().options.Add(optionData2);
             }
+            dropdownper.gameObject.GetComponentInChildren<Dropdown>().value = 0;
         }
     }
 }

@@ -22,22 +22,11 @@ public class SearchObject : MonoBehaviour
             }
         }
         dropdownper.gameObject.GetComponentInChildren<Dropdown>().options.Clear();
-        if (a == "")
-        {
-            foreach (string key2 in dropdownper.GetComponentInChildren<PerObjects>().perobjects.Keys)
-            {
-                dropdownper.gameObject.GetComponentInChildren<Dropdown>().options.Add(new Dropdown.OptionData
-                {
-                    text = key2
-                });
-            }
-        }
         if (list.Count == 0)
         {
             dropdownper.transform.GetChild(0).GetComponent<Text>().text = "";
             return;
         }
-        dropdownper.gameObject.GetComponentInChildren<Dropdown>().value = dropdownper.GetComponentInChildren<PerObjects>().perobjects.Keys.ToList().IndexOf(list[0]);
         dropdownper.transform.GetChild(0).GetComponent<Text>().text = list[0];
         foreach (string item in list)
         {
@@ -46,6 +35,7 @@ public class SearchObject : MonoBehaviour
                 text = item
             });
         }
+        dropdownper.gameObject.GetComponentInChildren<Dropdown>().value = 0;
     }
 }
 public class SearchMove : MonoBehaviour
@@ -62,22 +52,11 @@ public class SearchMove : MonoBehaviour
             }
         }
         dropdownper.gameObject.GetComponentInChildren<Dropdown>().options.Clear();
-        if(value == "")
-        {
-            foreach (string key2 in dropdownper.GetComponentInChildren<PerMoves>().permoves.Keys)
-            {
-                dropdownper.gameObject.GetComponentInChildren<Dropdown>().options.Add(new Dropdown.OptionData
-                {
-                    text = key2
-                });
-            }
-        }
         if (list.Count == 0)
         {
             dropdownper.transform.GetChild(0).GetComponent<Text>().text = "";
             return;
         }
-        dropdownper.gameObject.GetComponentInChildren<Dropdown>().value = dropdownper.GetComponentInChildren<PerMoves>().permoves.Keys.ToList().IndexOf(list[0]);
         dropdownper.transform.GetChild(0).GetComponent<Text>().text = list[0];
         foreach (string item in list)
         {
@@ -86,5 +65,6 @@ public class SearchMove : MonoBehaviour
                 text = item
             });
         }
+        dropdownper.gameObject.GetComponentInChildren<Dropdown>().value = 0;
     }
 }
