@@ -16,10 +16,8 @@ namespace Move_Editor
             EditorPlugins.hideFlags = HideFlags.DontSave;
             moveeditor = EditorPlugins.AddComponent<MoveEditor>();
 
-            using (Stream assetStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("moveeditor"))
-            {
-                AssetBundle.LoadFromStream(assetStream);
-            }
+            Stream assetStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("moveeditor");
+            AssetBundle.LoadFromStream(assetStream);
 
             GameObject loader = new GameObject();
             loader.name = "Loader";

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Landfall.TABS;
@@ -30,22 +31,32 @@ public class ActionTests
         string folder = Game.NewFolder();
         Game.Fresh(folder =>
         {
+            CultureInfo culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.NumberFormat.NumberDecimalSeparator = ",";
+            CultureInfo.CurrentCulture = culture;
             Game.Editor(folder);
             FillFireball();
+            Game.Type("Canvas/RGB/G", "0,5");
             Game.Click("Canvas/Save");
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Assert.Equal(new[] { "\"Name\"=Blaze", "\"ModID\"=7", "\"ID\"=9", "\"PerMove\"=MOVE_FIREBALL", "\"PerSpawn\"=E_Blast", "\"PerUnitId\"=UNIT_PEASANT", "\"PerForce\"=",
-                "\"CD\"=4", "\"Damage\"=500", "\"SC\"=", "\"SetColor?\"=True", "\"UseParticle?\"=True", "\"Color\"=0,1,0,1" },
+                "\"CD\"=4", "\"Damage\"=500", "\"SC\"=", "\"SetColor?\"=True", "\"UseParticle?\"=True", "\"Color\"=0,0.5,0,1" },
                 File.ReadAllLines(Path.Combine(Game.Plugins(folder), "Moves", "MyMoves", "Blaze.move")));
             Assert.Equal("Blaze", Game.CombatMoves()[new DatabaseID(7, 9)].GetComponentInChildren<SpecialAbility>().Entity.Name);
             Assert.EndsWith("Log:<color=green>Write Move Successfully!</color>\n", Game.Panel());
             Engine.Run(3.1f);
             Assert.EndsWith("Log:<color=green>Read Move Successfully!</color>\n", Game.Panel());
+            Game.Type("Canvas/search", "zzz");
+            Game.Type("Canvas/Name", "Nothing");
+            Game.Click("Canvas/Save");
+            Assert.Equal(new[] { "\"Name\"=Nothing", "\"ModID\"=7" }, File.ReadAllLines(Path.Combine(Game.Plugins(folder), "Moves", "MyMoves", "Nothing.move")).Take(2));
             Game.NoException();
         }, folder);
         Game.Fresh(folder =>
         {
             Game.Start(folder);
             Assert.Equal(500, Game.CombatMoves()[new DatabaseID(7, 9)].GetComponent<SpawnObject>().objectToSpawn.GetComponent<Explosion>().damage);
+            Assert.Equal(new Color(0, 0.5f, 0, 1), Game.CombatMoves()[new DatabaseID(7, 9)].GetComponent<Renderer>().materials[0].color);
         }, folder);
     }
 
@@ -66,10 +77,20 @@ public class ActionTests
             Assert.Equal(4, played.GetComponent<ConditionalEvent>().events[0].conditions[1].value);
             Assert.Contains("[TABS] MOVE_FIREBALL(Clone) fired by UNIT_PEASANT (Red) at UNIT_PEASANT (Blue), spawns E_Blast(Clone) damage 500", Game.Output.ToString());
 
+            Game.Type("Canvas/Damage", "");
+            Game.Pick("Canvas/PerEx", "E_Fireball");
+            Game.Click("Canvas/Play");
+            Game.Pick("Canvas/Per Move", "Stomp");
+            Game.Click("Canvas/Play");
+            foreach (GameObject prefab in new[] { MoveEditor.perObjects["E_Fireball"], MoveEditor.permoves["MOVE_STOMP"].GetComponent<AddObjectEffect>().EffectPrefab.gameObject })
+                Assert.NotEqual(new Color(0, 1, 0, 1), prefab.GetComponent<ParticleSystemRenderer>().materials[0].color);
+
+            Game.Find<Toggle>("Canvas/SetColor?").isOn = false;
             Game.Pick("Canvas/Per Move", "Dodge");
             Game.Type("Canvas/PDF", "2");
             Game.Click("Canvas/Play");
             Assert.Equal(2, red.GetComponentsInChildren<DodgeMove>().Single().forceMultiplier);
+            Assert.Equal(4, red.GetComponentsInChildren<DodgeMove>().Single().GetComponent<ConditionalEvent>().events[0].conditions[1].value);
             Assert.True(GameObject.Find("ForceBox").transform.position.y > 0);
             Game.NoException();
         });

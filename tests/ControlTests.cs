@@ -38,6 +38,12 @@ public class ControlTests
         Game.Fresh(folder =>
         {
             Game.Editor(folder);
+            Game.Pick("Canvas/Per Move", "Summon Knight");
+            Game.Type("Canvas/search (2)", "zzz");
+            Assert.Contains("PerUnit:<color=red>NO</color>", Game.Panel());
+            Game.Type("Canvas/search", "zzz");
+            Assert.Contains("PerMove:<color=red>NO</color>", Game.Panel());
+            Game.Type("Canvas/search (2)", "");
             Game.Pick("Canvas/Per Move", "Stomp");
             Game.Type("Canvas/search", "fIr");
             Assert.Equal(new[] { "Fireball" }, Options("Canvas/Per Move"));

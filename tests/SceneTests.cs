@@ -37,6 +37,8 @@ public class SceneTests
         Game.Fresh(folder =>
         {
             Game.Editor(folder);
+            Assert.All(GameObject.Find("RU").GetComponentInChildren<Unit>().data.allRigs.AllRigs, r => Assert.False(r.isKinematic));
+            Engine.Run(1f);
             MoveEditorCore core = Resources.FindObjectsOfTypeAll<MoveEditorCore>().Single();
             foreach (var field in typeof(MoveEditorCore).GetFields().Where(f => f.FieldType == typeof(GameObject)))
                 Assert.True((GameObject)field.GetValue(core), field.Name);

@@ -34,7 +34,9 @@ public class StartTests
             Game.WriteMove(folder, "Firestorm", "\"ModID\"=7", "\"ID\"=1", "\"PerMove\"=MOVE_FIREBALL", "\"PerSpawn\"=E_Blast",
                 "\"CD\"=1.5", "\"Damage\"=900", "\"SC\"=", "\"SetColor?\"=True", "\"UseParticle?\"=False", "\"Color\"=1,0,0,0.5");
             Game.WriteMove(folder, "Peasants", "\"ModID\"=7", "\"ID\"=2", "\"PerMove\"=MOVE_SUMMON", "\"PerUnitId\"=UNIT_PEASANT", "\"Damage\"=", "\"SC\"=", "\"SetColor?\"=False");
-            Game.WriteMove(folder, "Lost", "\"ModID\"=7", "\"ID\"=3", "\"PerMove\"=MOVE_NONE");
+            Game.WriteMove(folder, "Lost", "\"ModID\"=7", "\"ID\"=3");
+            Game.WriteMove(folder, "Tint", "\"ModID\"=7", "\"ID\"=4", "\"PerMove\"=MOVE_STOMP", "\"Color\"=0,0,1");
+            Game.WriteMove(folder, "Ghosts", "\"ModID\"=7", "\"ID\"=5", "\"PerMove\"=MOVE_SUMMON", "\"PerUnitId\"=UNIT_NOBODY");
             Directory.CreateDirectory(Path.Combine(Game.Plugins(folder), "Moves", "Icons"));
             File.WriteAllBytes(Path.Combine(Game.Plugins(folder), "Moves", "Icons", "Firestorm.png"), new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 32, 0, 0, 0, 16 });
             Game.Start(folder);
@@ -59,7 +61,9 @@ public class StartTests
             string output = Game.Output.ToString();
             Assert.True(output.IndexOf("content refresh") < output.LastIndexOf("[MoveEditor:NorriRo]Peasants"));
             Assert.False(Game.CombatMoves().ContainsKey(new DatabaseID(7, 3)));
-            Assert.Equal(2, MoveEditor.moves.Count);
+            Assert.Equal(new Color(0, 0, 1), Game.CombatMoves()[new DatabaseID(7, 4)].GetComponent<Renderer>().materials[0].color);
+            Assert.Equal("UNIT_KNIGHT", Game.CombatMoves()[new DatabaseID(7, 5)].GetComponent<UnitSpawner>().unitBlueprint.Entity.Name);
+            Assert.Equal(4, MoveEditor.moves.Count);
             Game.NoException();
         });
     }

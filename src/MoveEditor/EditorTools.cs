@@ -57,10 +57,7 @@ namespace Move_Editor
             object? result = null;
             if (info != null)
             {
-                if (info.ReturnType != typeof(void))
-                {
-                    result = info.Invoke(self, parameters);
-                }
+                result = info.Invoke(self, parameters);
             }
             return result;
         }

@@ -4,6 +4,7 @@ using Landfall.TABS.Services;
 using Move_Editor;
 using Move_Editor.Script;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
@@ -55,18 +56,19 @@ public class MoveLoader : MonoBehaviour
             {
                 renderer.enabled = false;
             }
-            for (float grr = 1f; grr > 0f; grr -= Time.deltaTime)
+            IEnumerator WaitTime()
             {
-                //WaitTime
+                yield return new WaitForSeconds(1f);
+                foreach (var rigidbody in unitF.data.allRigs.AllRigs)
+                {
+                    rigidbody.isKinematic = true;
+                }
+                foreach (var rigidbody in unitE.data.allRigs.AllRigs)
+                {
+                    rigidbody.isKinematic = true;
+                }
             }
-            foreach (var rigidbody in unitF.data.allRigs.AllRigs)
-            {
-                rigidbody.isKinematic = true;
-            }
-            foreach (var rigidbody in unitE.data.allRigs.AllRigs)
-            {
-                rigidbody.isKinematic = true;
-            }
+            StartCoroutine(WaitTime());
         }
         if (scene.name.ToLower().Contains("menu"))
         {

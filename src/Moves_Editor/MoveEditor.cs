@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using BepInEx;
 using Landfall.TABS;
@@ -266,7 +267,7 @@ namespace Move_Editor
                 EditorTools.Warning(setparticle);
             }
             GameObject per = new GameObject();
-            permoves.TryGetValue(pername, out per);
+            permoves.TryGetValue(pername ?? "", out per);
             if (per == null)
                 return;
             GameObject move2 = UnityEngine.Object.Instantiate(per, pool.transform);
@@ -305,12 +306,12 @@ namespace Move_Editor
             Color Scolor = Color.white;
             if (color != "" && color != null)
             {
-                if (setcolor == "" || bool.Parse(setcolor))
+                if (string.IsNullOrEmpty(setcolor) || bool.Parse(setcolor))
                 {
                     string[] colorss = color.Split(',');
-                    Scolor = new Color(float.Parse(colorss[0]), float.Parse(colorss[1]), float.Parse(colorss[2]));
+                    Scolor = new Color(float.Parse(colorss[0], CultureInfo.InvariantCulture), float.Parse(colorss[1], CultureInfo.InvariantCulture), float.Parse(colorss[2], CultureInfo.InvariantCulture));
                     if (colorss.Length == 4)
-                        Scolor = new Color(float.Parse(colorss[0]), float.Parse(colorss[1]), float.Parse(colorss[2]), float.Parse(colorss[3]));
+                        Scolor = new Color(float.Parse(colorss[0], CultureInfo.InvariantCulture), float.Parse(colorss[1], CultureInfo.InvariantCulture), float.Parse(colorss[2], CultureInfo.InvariantCulture), float.Parse(colorss[3], CultureInfo.InvariantCulture));
                     EditorTools.SetColor(move2, Scolor, bool.Parse(setparticle));
                 }
             }
@@ -324,7 +325,7 @@ namespace Move_Editor
                         spawns[i].objectToSpawn = perObjects[Spawn];
                 }
             }
-            if (sc != "")
+            if (sc != "" && sc != null)
             {
                 if (move2.GetComponentInChildren<AddScreensShake>())
                 {
@@ -335,7 +336,7 @@ namespace Move_Editor
                     }
                 }
             }
-            if (damage != "")
+            if (damage != "" && damage != null)
             {
                 if (move2.GetComponentInChildren<Explosion>() || move2.GetComponentInChildren<SpawnObject>() || move2.GetComponentInChildren<AddObjectEffect>() || move2.GetComponentInChildren<CollisionWeapon>() || move2.GetComponentInChildren<ExplosionAddEffect>())
                 {
@@ -434,8 +435,8 @@ namespace Move_Editor
                     for (int i = 0; i < unitSpawners.Length; i++)
                     {
                         UnitBlueprint unit = unitSpawners[i].unitBlueprint;
-                        perunits.TryGetValue(unitid, out unit);
-                        unitSpawners[i].unitBlueprint = unit;
+                        if (perunits.TryGetValue(unitid, out unit))
+                            unitSpawners[i].unitBlueprint = unit;
                     }
                 }
             }
@@ -522,7 +523,7 @@ namespace Move_Editor
                 EditorTools.Warning(setparticle);
             }
             GameObject per = new GameObject();
-            permoves.TryGetValue(pername, out per);
+            permoves.TryGetValue(pername ?? "", out per);
             if (per == null)
                 return null;
             GameObject move2 = UnityEngine.Object.Instantiate(per, pool.transform);
@@ -552,12 +553,12 @@ namespace Move_Editor
             Color Scolor = Color.white;
             if (color != "" && color != null)
             {
-                if (setcolor == "" || bool.Parse(setcolor))
+                if (string.IsNullOrEmpty(setcolor) || bool.Parse(setcolor))
                 {
                     string[] colorss = color.Split(',');
-                    Scolor = new Color(float.Parse(colorss[0]), float.Parse(colorss[1]), float.Parse(colorss[2]));
+                    Scolor = new Color(float.Parse(colorss[0], CultureInfo.InvariantCulture), float.Parse(colorss[1], CultureInfo.InvariantCulture), float.Parse(colorss[2], CultureInfo.InvariantCulture));
                     if (colorss.Length == 4)
-                        Scolor = new Color(float.Parse(colorss[0]), float.Parse(colorss[1]), float.Parse(colorss[2]), float.Parse(colorss[3]));
+                        Scolor = new Color(float.Parse(colorss[0], CultureInfo.InvariantCulture), float.Parse(colorss[1], CultureInfo.InvariantCulture), float.Parse(colorss[2], CultureInfo.InvariantCulture), float.Parse(colorss[3], CultureInfo.InvariantCulture));
                     EditorTools.SetColor(move2, Scolor, bool.Parse(setparticle));
                 }
             }
@@ -571,7 +572,7 @@ namespace Move_Editor
                         spawns[i].objectToSpawn = perObjects[Spawn];
                 }
             }
-            if (sc != "")
+            if (sc != "" && sc != null)
             {
                 if (move2.GetComponentInChildren<AddScreensShake>())
                 {
@@ -582,7 +583,7 @@ namespace Move_Editor
                     }
                 }
             }
-            if (damage != "")
+            if (damage != "" && damage != null)
             {
                 if (move2.GetComponentInChildren<Explosion>() || move2.GetComponentInChildren<SpawnObject>() || move2.GetComponentInChildren<AddObjectEffect>() || move2.GetComponentInChildren<CollisionWeapon>() || move2.GetComponentInChildren<ExplosionAddEffect>())
                 {
@@ -681,8 +682,8 @@ namespace Move_Editor
                     for (int i = 0; i < unitSpawners.Length; i++)
                     {
                         UnitBlueprint unit = unitSpawners[i].unitBlueprint;
-                        perunits.TryGetValue(unitid, out unit);
-                        unitSpawners[i].unitBlueprint = unit;
+                        if (perunits.TryGetValue(unitid, out unit))
+                            unitSpawners[i].unitBlueprint = unit;
                     }
                 }
             }

@@ -10,6 +10,8 @@ namespace Move_Editor.Script
 
         public void Update()
         {
+            if (editorCore.PerMove.GetComponentInChildren<UnityEngine.UI.Dropdown>().options.Count == 0)
+                return;
             GameObject naageui = editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<UnityEngine.UI.Dropdown>().options[editorCore.PerMove.GetComponentInChildren<UnityEngine.UI.Dropdown>().value].text];
             if (naageui.GetComponentInChildren<UnitSpawner>() && type == Type.PerUnitSpawn)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using BepInEx;
 using Landfall.TABS;
 using Move_Editor;
@@ -45,7 +46,7 @@ namespace Move_Editor.Script
             EditorTools.Warning(randomChance);
             if (core.setColor.GetComponentInChildren<Toggle>().isOn )
             {
-                colorId = core.RGB.GetComponentInChildren<Image>().color.r.ToString() + "," + core.RGB.GetComponentInChildren<Image>().color.g.ToString() + "," + core.RGB.GetComponentInChildren<Image>().color.b.ToString();
+                colorId = core.RGB.GetComponentInChildren<Image>().color.r.ToString(CultureInfo.InvariantCulture) + "," + core.RGB.GetComponentInChildren<Image>().color.g.ToString(CultureInfo.InvariantCulture) + "," + core.RGB.GetComponentInChildren<Image>().color.b.ToString(CultureInfo.InvariantCulture);
                 EditorTools.Warning(colorId);
             }
             if (core.CD.GetComponentInChildren<InputField>().text != null)
@@ -177,7 +178,7 @@ namespace Move_Editor.Script
                 if (randomChance == "" || bool.Parse(randomChance))
                 {
                     string[] splitstring = colorId.Split(',');
-                    Color color = new Color(float.Parse(splitstring[0]), float.Parse(splitstring[1]), float.Parse(splitstring[2]));
+                    Color color = new Color(float.Parse(splitstring[0], CultureInfo.InvariantCulture), float.Parse(splitstring[1], CultureInfo.InvariantCulture), float.Parse(splitstring[2], CultureInfo.InvariantCulture));
 
 
                     Material material = new Material(Shader.Find("Standard"));
@@ -219,6 +220,8 @@ namespace Move_Editor.Script
                         SpawnObject[] spawn = gameObject2.GetComponentsInChildren<SpawnObject>();
                         foreach (SpawnObject spaobj in spawn)
                         {
+                            if (spaobj.objectToSpawn.transform.parent != MoveEditor.pool.transform)
+                                spaobj.objectToSpawn = GameObject.Instantiate(spaobj.objectToSpawn, MoveEditor.pool.transform);
                             Renderer[] renderers2 = spaobj.objectToSpawn.GetComponentsInChildren<Renderer>();
                             foreach (Renderer renderer in renderers2)
                             {
@@ -256,6 +259,7 @@ namespace Move_Editor.Script
                         AddObjectEffect[] addeffect = gameObject2.GetComponentsInChildren<AddObjectEffect>();
                         foreach (AddObjectEffect add in addeffect)
                         {
+                            add.EffectPrefab = GameObject.Instantiate(add.EffectPrefab, MoveEditor.pool.transform);
                             GameObject effet = add.EffectPrefab.gameObject;
 
                             Renderer[] renderers2 = effet.GetComponentsInChildren<Renderer>();
@@ -291,26 +295,26 @@ namespace Move_Editor.Script
 
 
                     }
-                    if (CD != null && CD != "")
+                }
+            }
+            if (CD != null && CD != "")
+            {
+                ConditionalEvent[] Conditional = gameObject2.GetComponentsInChildren<ConditionalEvent>();
+                foreach (ConditionalEvent con in Conditional)
+                {
+                    foreach (ConditionalEventInstance EvenInst in con.events)
                     {
-                        ConditionalEvent[] Conditional = gameObject2.GetComponentsInChildren<ConditionalEvent>();
-                        foreach (ConditionalEvent con in Conditional)
-                        {
-                            foreach (ConditionalEventInstance EvenInst in con.events)
+                        foreach (EventCondition eventCondition in EvenInst.conditions)
+                            if (eventCondition.conditionType == EventCondition.ConditionType.Random)
                             {
-                                foreach (EventCondition eventCondition in EvenInst.conditions)
-                                    if (eventCondition.conditionType == EventCondition.ConditionType.Random)
-                                    {
-                                        eventCondition.counter = float.Parse(CD);
-                                        eventCondition.value = float.Parse(CD);
-                                        eventCondition.valueType = EventCondition.ValueType.Value;
-                                        eventCondition.cooldownRange = float.Parse(CD);
-                                        eventCondition.extraRandomCooldown = 0f;
-                                    }
+                                eventCondition.counter = float.Parse(CD);
+                                eventCondition.value = float.Parse(CD);
+                                eventCondition.valueType = EventCondition.ValueType.Value;
+                                eventCondition.cooldownRange = float.Parse(CD);
+                                eventCondition.extraRandomCooldown = 0f;
                             }
-
-                        }
                     }
+
                 }
             }
             return gameObject2;
@@ -477,6 +481,8 @@ namespace Move_Editor.Script
                         SpawnObject[] spawn = naageui.GetComponentsInChildren<SpawnObject>();
                         foreach (SpawnObject spaobj in spawn)
                         {
+                            if (spaobj.objectToSpawn.transform.parent != MoveEditor.pool.transform)
+                                spaobj.objectToSpawn = GameObject.Instantiate(spaobj.objectToSpawn, MoveEditor.pool.transform);
                             Renderer[] renderers2 = spaobj.objectToSpawn.GetComponentsInChildren<Renderer>();
                             foreach (Renderer renderer in renderers2)
                             {
@@ -514,6 +520,7 @@ namespace Move_Editor.Script
                         AddObjectEffect[] addeffect = naageui.GetComponentsInChildren<AddObjectEffect>();
                         foreach (AddObjectEffect add in addeffect)
                         {
+                            add.EffectPrefab = GameObject.Instantiate(add.EffectPrefab, MoveEditor.pool.transform);
                             GameObject effet = add.EffectPrefab.gameObject;
 
                             Renderer[] renderers2 = effet.GetComponentsInChildren<Renderer>();
@@ -549,25 +556,25 @@ namespace Move_Editor.Script
 
 
                     }
-                    if (editorCore.CD.GetComponentInChildren<InputField>().text != "")
+                }
+                if (editorCore.CD.GetComponentInChildren<InputField>().text != "")
+                {
+                    float scal = 10;
+                    float.TryParse(editorCore.CD.GetComponentInChildren<InputField>().text, out scal);
+                    ConditionalEvent[] Conditional = naageui.GetComponentsInChildren<ConditionalEvent>();
+                    foreach (ConditionalEvent con in Conditional)
                     {
-                        float scal = 10;
-                        float.TryParse(editorCore.CD.GetComponentInChildren<InputField>().text, out scal);
-                        ConditionalEvent[] Conditional = naageui.GetComponentsInChildren<ConditionalEvent>();
-                        foreach (ConditionalEvent con in Conditional)
+                        foreach (ConditionalEventInstance EvenInst in con.events)
                         {
-                            foreach (ConditionalEventInstance EvenInst in con.events)
-                            {
-                                foreach (EventCondition eventCondition in EvenInst.conditions)
-                                    if (eventCondition.conditionType == EventCondition.ConditionType.Random)
-                                    {
-                                        eventCondition.counter = scal;
-                                        eventCondition.value = scal;
-                                        eventCondition.valueType = EventCondition.ValueType.Value;
-                                    }
-                            }
-
+                            foreach (EventCondition eventCondition in EvenInst.conditions)
+                                if (eventCondition.conditionType == EventCondition.ConditionType.Random)
+                                {
+                                    eventCondition.counter = scal;
+                                    eventCondition.value = scal;
+                                    eventCondition.valueType = EventCondition.ValueType.Value;
+                                }
                         }
+
                     }
                 }
                 ConditionalEvent[] cond = naageui.GetComponentsInChildren<ConditionalEvent>();

@@ -228,12 +228,16 @@ namespace UnityEngine
 
     public class AssetBundle : Object
     {
-        // the plug-in's only bundle, "moveeditor", holds the "MoveEditor" scene
+        // the plug-in's only bundle, "moveeditor", holds the "MoveEditor" scene, read from the stream when it loads
         public static AssetBundle LoadFromStream(Stream stream)
         {
             if (stream == null)
                 throw new ArgumentNullException(nameof(stream));
-            SceneManagement.SceneManager.AddScene("MoveEditor", MoveEditorScene.Build);
+            SceneManagement.SceneManager.AddScene("MoveEditor", () =>
+            {
+                stream.Seek(0, SeekOrigin.Begin);
+                MoveEditorScene.Build();
+            });
             return new AssetBundle { name = "moveeditor" };
         }
     }

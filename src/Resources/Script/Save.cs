@@ -1,5 +1,6 @@
 using Landfall.TABS;
 using Landfall.TABS.UnitEditor;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,17 +34,17 @@ public class Save : MonoBehaviour
             sw.WriteLine("\"ID\"=" + editorCore.ID.GetComponentInChildren<InputField>().text);
             Debug.Log("SetID:"+ editorCore.ID.GetComponentInChildren<InputField>().text);
         }
-        if (editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text != null)
+        if (editorCore.PerMove.GetComponentInChildren<Dropdown>().options.Count > 0 && editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text != null)
         {
             sw.WriteLine("\"PerMove\"=" + editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text].GetComponentInChildren<SpecialAbility>().Entity.Name);
             Debug.Log("SetPerMove:" + editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text].GetComponentInChildren<SpecialAbility>().Entity.Name);
         }
-        if (editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text != null)
+        if (editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options.Count > 0 && editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text != null)
         {
             sw.WriteLine("\"PerSpawn\"=" + editorCore.PerObejcettoSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text].name);
             Debug.Log("SetPerSpawn:" + editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text);
         }
-        if (editorCore.PerUnit.GetComponentInChildren<Dropdown>().options[editorCore.PerUnit.GetComponentInChildren<Dropdown>().value].text != null) 
+        if (editorCore.PerUnit.GetComponentInChildren<Dropdown>().options.Count > 0 && editorCore.PerUnit.GetComponentInChildren<Dropdown>().options[editorCore.PerUnit.GetComponentInChildren<Dropdown>().value].text != null) 
         {
             sw.WriteLine("\"PerUnitId\"=" + PerUnits.units[editorCore.PerUnit.GetComponentInChildren<Dropdown>().options[editorCore.PerUnit.GetComponentInChildren<Dropdown>().value].text].Entity.Name);
             Debug.Log("SetPerUnitId:" + PerUnits.units[editorCore.PerUnit.GetComponentInChildren<Dropdown>().options[editorCore.PerUnit.GetComponentInChildren<Dropdown>().value].text].Entity.Name);
@@ -74,13 +75,16 @@ public class Save : MonoBehaviour
         Debug.Log("SetColor?:" + editorCore.setColor.GetComponentInChildren<Toggle>().isOn.ToString());
         if (editorCore.setColor.GetComponentInChildren<Toggle>().isOn)
         {
-            sw.WriteLine("\"Color\"=" + editorCore.RGB.GetComponent<Image>().color.r + "," + editorCore.RGB.GetComponent<Image>().color.g + "," + editorCore.RGB.GetComponent<Image>().color.b + "," + editorCore.RGB.GetComponent<Image>().color.a );
+            sw.WriteLine("\"Color\"=" + editorCore.RGB.GetComponent<Image>().color.r.ToString(CultureInfo.InvariantCulture) + "," + editorCore.RGB.GetComponent<Image>().color.g.ToString(CultureInfo.InvariantCulture) + "," + editorCore.RGB.GetComponent<Image>().color.b.ToString(CultureInfo.InvariantCulture) + "," + editorCore.RGB.GetComponent<Image>().color.a.ToString(CultureInfo.InvariantCulture));
             Debug.Log("SetColor:" + editorCore.RGB.GetComponent<Image>().color.ToString());
         }
         #endregion
         sw.Close();
         editorCore.ShowK.GetComponentInChildren<ShowMove>().Log("<color=green>Write Move Successfully!</color>\n");
-        if (EditorStart.moveeditor.ReadMoveCanlog(new ReaderTexttoJson(new StreamReader(Path.Combine(BepInEx.Paths.PluginPath, "Moves", "MyMoves", editorCore.Name.GetComponentInChildren<InputField>().text + ".move")))))
+        StreamReader reader = new StreamReader(Path.Combine(BepInEx.Paths.PluginPath, "Moves", "MyMoves", editorCore.Name.GetComponentInChildren<InputField>().text + ".move"));
+        ReaderTexttoJson json = new ReaderTexttoJson(reader);
+        reader.Close();
+        if (EditorStart.moveeditor.ReadMoveCanlog(json))
         {
             editorCore.ShowK.GetComponentInChildren<ShowMove>().Log("<color=green>Read Move Successfully!</color>\n");
         }
