@@ -18,8 +18,8 @@ public class MoveEditorCore : MonoBehaviour
 	public GameObject PerUnit;
 	public GameObject PerMove;
 	public GameObject PerMoveSearch;
-	public GameObject PerObejcettoSpawn;
-	public GameObject PerObejcettoSpawnSearch;
+	public GameObject PerObjectToSpawn;
+	public GameObject PerObjectToSpawnSearch;
 	public GameObject CD;
 	public GameObject setColor;
 	public GameObject ScreenSh;
@@ -36,24 +36,24 @@ public class MoveEditorCore : MonoBehaviour
 	public GameObject ModID;
 	public GameObject RU;
 	public GameObject BU;
-	public Dictionary<string, string> laukey;
-	public GameObject ShowK;
+	public Dictionary<string, string> localizedTexts;
+	public GameObject InformationShow;
 	public GameObject PerUnitSearch;
 	public GameObject UseParticle;
 	public GameObject CheckMove;
 	public GameObject ReLoad;
 	public void Init()
 	{
-		laukey = Localizer.GetLanguage((Localizer.Language)typeof(Localizer).GetField("m_locale", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
+		localizedTexts = Localizer.GetLanguage((Localizer.Language)typeof(Localizer).GetField("m_locale", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
 		Name = GameObject.Find("Canvas/Name");
 		Save = GameObject.Find("Canvas/Save");
 		Exit = GameObject.Find("Canvas/Exit");
 		PerMove = GameObject.Find("Canvas/Per Move");
 		PerMoveSearch = GameObject.Find("Canvas/search");
-		PerObejcettoSpawn = GameObject.Find("Canvas/PerEx");
-		SetShow(PerObejcettoSpawn, this, MoveEditor_ShowOn.Type.PerObjectSpawn);
-		PerObejcettoSpawnSearch = GameObject.Find("Canvas/search (1)");
-		SetShow(PerObejcettoSpawnSearch, this, MoveEditor_ShowOn.Type.PerObjectSpawn);
+		PerObjectToSpawn = GameObject.Find("Canvas/PerEx");
+		SetShow(PerObjectToSpawn, this, MoveEditor_ShowOn.Type.PerObjectSpawn);
+		PerObjectToSpawnSearch = GameObject.Find("Canvas/search (1)");
+		SetShow(PerObjectToSpawnSearch, this, MoveEditor_ShowOn.Type.PerObjectSpawn);
 		SetShow(GameObject.Find("Canvas/Text (3)"), this, MoveEditor_ShowOn.Type.PerObjectSpawn);
 		PerUnit = GameObject.Find("Canvas/PerUnits");
 		PerUnitSearch = GameObject.Find("Canvas/search (2)");
@@ -72,7 +72,7 @@ public class MoveEditorCore : MonoBehaviour
 		Force = GameObject.Find("Canvas/PDF");
 		SetShow(Force, this, MoveEditor_ShowOn.Type.Force);
 		SetShow(GameObject.Find("Canvas/Text (5)"), this, MoveEditor_ShowOn.Type.Force);
-		ShowK = GameObject.Find("Canvas/InFormationShow"); ;
+		InformationShow = GameObject.Find("Canvas/InFormationShow");
 		UseParticle = GameObject.Find("Canvas/UseParticle");
 		ForceBox = GameObject.Find("ForceBox");
 		ForceBoxPoint = GameObject.Find("ForceBoxPoint");
@@ -84,22 +84,22 @@ public class MoveEditorCore : MonoBehaviour
 		BU = GameObject.Find("BU");
 		RGB.AddComponent<Colors>();
 		PerMove.AddComponent<PerMoves>().editorCore = this;
-		PerObejcettoSpawn.AddComponent<PerObjects>().editorCore = this;
+		PerObjectToSpawn.AddComponent<PerObjects>().editorCore = this;
 		PerMoveSearch.AddComponent<SearchMove>().dropdownper = PerMove;
 		PerMoveSearch.GetComponentInChildren<InputField>().onValueChange.AddListener(delegate (string value)
 		{
-			PerMoveSearch.GetComponentInChildren<SearchMove>().OnVc(value);
+			PerMoveSearch.GetComponentInChildren<SearchMove>().OnValueChanged(value);
 		});
-		PerObejcettoSpawnSearch.GetComponentInChildren<InputField>().onValueChange.AddListener(delegate (string value)
+		PerObjectToSpawnSearch.GetComponentInChildren<InputField>().onValueChange.AddListener(delegate (string value)
 		{
-			PerObejcettoSpawnSearch.GetComponentInChildren<SearchObject>().OnVc(value);
+			PerObjectToSpawnSearch.GetComponentInChildren<SearchObject>().OnValueChanged(value);
 		});
-		PerObejcettoSpawnSearch.AddComponent<SearchObject>().dropdownper = PerObejcettoSpawn;
+		PerObjectToSpawnSearch.AddComponent<SearchObject>().dropdownper = PerObjectToSpawn;
 		PerUnit.AddComponent<PerUnits>().editorCore = this;
 		PerUnitSearch.AddComponent<SearchUnit>().dropdownper = PerUnit;
 		PerUnitSearch.GetComponentInChildren<InputField>().onValueChange.AddListener(delegate (string value)
 		{
-			PerUnitSearch.GetComponentInChildren<SearchUnit>().OnVc(value);
+			PerUnitSearch.GetComponentInChildren<SearchUnit>().OnValueChanged(value);
 		});
 		CheckMove.GetComponentInChildren<Button>().onClick.AddListener(delegate
 		{
@@ -138,7 +138,7 @@ public class MoveEditorCore : MonoBehaviour
 		Save.AddComponent<Move_Editor.Script.Save>().editorCore = this;
 		PlayButton.AddComponent<Play>().editorCore = this;
 		DeletButton.AddComponent<Delet>().editorCore = this;
-		ShowK.AddComponent<ShowMove>().editorCore = this;
+		InformationShow.AddComponent<ShowMove>().editorCore = this;
 		Exit.GetComponentInChildren<Button>().onClick.AddListener(delegate
 		{
 			TABSSceneManager.LoadMainMenu();

@@ -18,7 +18,7 @@ public class PerMoves : MonoBehaviour
             if (!permoves.ContainsKey(s.Entity.Name)&&s.Entity.Name != ""&& MoveEditor.permoves.ContainsValue(s.gameObject))
             {
                 var name = s.Entity.Name;
-                if (editorCore.laukey.ContainsKey(name)) name = editorCore.laukey[name];
+                if (editorCore.localizedTexts.ContainsKey(name)) name = editorCore.localizedTexts[name];
                 if (permoves.ContainsKey(name))
                 {
                     while (permoves.ContainsKey(name))
@@ -30,17 +30,17 @@ public class PerMoves : MonoBehaviour
                 this.GetComponentInChildren<Dropdown>().options.Add(new Dropdown.OptionData() { text = name,image = s.Entity.SpriteIcon });
             }
         }
-        this.GetComponentInChildren<Dropdown>().onValueChanged.AddListener(x => OnVc(x));
+        this.GetComponentInChildren<Dropdown>().onValueChanged.AddListener(x => OnValueChanged(x));
     }
-    private void OnVc(int index)
+    private void OnValueChanged(int index)
     {
         Debug.Log(index);
         var value = this.GetComponentInChildren<PerMoves>().permoves[this.GetComponentInChildren<Dropdown>().options[index].text];
-        if (value.GetComponentInChildren<SpawnObject>() && value.GetComponentInChildren<SpawnObject>().objectToSpawn && editorCore.PerObejcettoSpawn.GetComponentInChildren<PerObjects>().perobjects.ContainsKey(value.GetComponentInChildren<SpawnObject>().objectToSpawn.name))
+        if (value.GetComponentInChildren<SpawnObject>() && value.GetComponentInChildren<SpawnObject>().objectToSpawn && editorCore.PerObjectToSpawn.GetComponentInChildren<PerObjects>().perobjects.ContainsKey(value.GetComponentInChildren<SpawnObject>().objectToSpawn.name))
         {
             Debug.Log(value.GetComponentInChildren<SpawnObject>().objectToSpawn.name);
-            editorCore.PerObejcettoSpawnSearch.GetComponentInChildren<InputField>().text  = "";
-            editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value = editorCore.PerObejcettoSpawn.GetComponentInChildren<PerObjects>().perobjects.Keys.ToList().IndexOf(value.GetComponentInChildren<SpawnObject>().objectToSpawn.name);
+            editorCore.PerObjectToSpawnSearch.GetComponentInChildren<InputField>().text  = "";
+            editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value = editorCore.PerObjectToSpawn.GetComponentInChildren<PerObjects>().perobjects.Keys.ToList().IndexOf(value.GetComponentInChildren<SpawnObject>().objectToSpawn.name);
         }
         if (value.GetComponentInChildren<UnitSpawner>()&& value.GetComponentInChildren<UnitSpawner>().unitBlueprint&& PerUnits.units.ContainsValue(value.GetComponentInChildren<UnitSpawner>().unitBlueprint))
         {

@@ -17,7 +17,7 @@ public class PerObjects : MonoBehaviour
             if (MoveEditor.perObjects.ContainsValue(go.gameObject))
             {
                 var name = go.gameObject.name;
-                if (editorCore.laukey.ContainsKey(name)) name = editorCore.laukey[name];
+                if (editorCore.localizedTexts.ContainsKey(name)) name = editorCore.localizedTexts[name];
                 if (perobjects.ContainsKey(name))
                 {
                     while (perobjects.ContainsKey(name))
@@ -38,7 +38,7 @@ public class PerObjects : MonoBehaviour
                     if (s.objectToSpawn && !string.IsNullOrEmpty(s.objectToSpawn.name))
                     {
                         var name = s.objectToSpawn.name;
-                        if (editorCore.laukey.ContainsKey(name)) name = editorCore.laukey[name];
+                        if (editorCore.localizedTexts.ContainsKey(name)) name = editorCore.localizedTexts[name];
                         Debug.Log(name);
                         if (!perobjects.ContainsKey(name)&&MoveEditor.perObjects.ContainsValue(s.objectToSpawn))
                         {
@@ -64,7 +64,7 @@ public class PerUnits : MonoBehaviour
             if (MoveEditor.perunits.ContainsValue(u))
             {
                 var name = u.Entity.Name;
-                if (editorCore.laukey.ContainsKey(name)) name = editorCore.laukey[name];
+                if (editorCore.localizedTexts.ContainsKey(name)) name = editorCore.localizedTexts[name];
                 if (units.ContainsKey(name))
                 {
                     while (units.ContainsKey(name))

@@ -23,10 +23,10 @@ namespace Move_Editor.Script
             string damagemultipmaintain = "";
             string screenshakemaintain = "";
 
-            if (core.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value >= 0)
+            if (core.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value >= 0)
             {
 
-                PermoveId = core.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[core.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text;
+                PermoveId = core.PerObjectToSpawn.GetComponentInChildren<Dropdown>().options[core.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value].text;
                 EditorTools.Warning(PermoveId);
             }
             if (core.Force.GetComponentInChildren<InputField>().text != null)
@@ -326,7 +326,7 @@ namespace Move_Editor.Script
             float.TryParse(editorCore.Force.GetComponentInChildren<InputField>().text, out Force1);
             string PermoveId1 = editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text;
             editorCore.ForceBox.GetComponentInChildren<Rigidbody>().AddForce(editorCore.ForceBox.transform.up * Force1 * 1200, ForceMode.Acceleration);
-            if (editorCore.PerObejcettoSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text] != null)
+            if (editorCore.PerObjectToSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value].text] != null)
             {
                 editorCore.RU.transform.GetChild(0).GetComponentInChildren<Unit>().data.targetData = editorCore.BU.transform.GetChild(0).GetComponentInChildren<Unit>().data;
                 GameObject naageui = GameObject.Instantiate(editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text], editorCore.RU.transform.GetChild(0).position, editorCore.RU.transform.GetChild(0).rotation, editorCore.RU.transform.GetChild(0));
@@ -337,7 +337,7 @@ namespace Move_Editor.Script
                 {
                     SpawnObject[] spaw = naageui.GetComponentsInChildren<SpawnObject>();
                     foreach (SpawnObject sapob in spaw)
-                        sapob.objectToSpawn = editorCore.PerObejcettoSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text];
+                        sapob.objectToSpawn = editorCore.PerObjectToSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value].text];
 
 
 

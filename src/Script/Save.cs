@@ -39,10 +39,10 @@ public class Save : MonoBehaviour
             sw.WriteLine("\"PerMove\"=" + editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text].GetComponentInChildren<SpecialAbility>().Entity.Name);
             Debug.Log("SetPerMove:" + editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text].GetComponentInChildren<SpecialAbility>().Entity.Name);
         }
-        if (editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options.Count > 0 && editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text != null)
+        if (editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().options.Count > 0 && editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value].text != null)
         {
-            sw.WriteLine("\"PerSpawn\"=" + editorCore.PerObejcettoSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text].name);
-            Debug.Log("SetPerSpawn:" + editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObejcettoSpawn.GetComponentInChildren<Dropdown>().value].text);
+            sw.WriteLine("\"PerSpawn\"=" + editorCore.PerObjectToSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value].text].name);
+            Debug.Log("SetPerSpawn:" + editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value].text);
         }
         if (editorCore.PerUnit.GetComponentInChildren<Dropdown>().options.Count > 0 && editorCore.PerUnit.GetComponentInChildren<Dropdown>().options[editorCore.PerUnit.GetComponentInChildren<Dropdown>().value].text != null) 
         {
@@ -80,17 +80,17 @@ public class Save : MonoBehaviour
         }
         #endregion
         sw.Close();
-        editorCore.ShowK.GetComponentInChildren<ShowMove>().Log("<color=green>Write Move Successfully!</color>\n");
+        editorCore.InformationShow.GetComponentInChildren<ShowMove>().Log("<color=green>Write Move Successfully!</color>\n");
         StreamReader reader = new StreamReader(Path.Combine(BepInEx.Paths.PluginPath, "Moves", "MyMoves", editorCore.Name.GetComponentInChildren<InputField>().text + ".move"));
         ReaderTexttoJson json = new ReaderTexttoJson(reader);
         reader.Close();
         if (EditorStart.moveeditor.ReadMoveCanlog(json))
         {
-            editorCore.ShowK.GetComponentInChildren<ShowMove>().Log("<color=green>Read Move Successfully!</color>\n");
+            editorCore.InformationShow.GetComponentInChildren<ShowMove>().Log("<color=green>Read Move Successfully!</color>\n");
         }
         else
         {
-            editorCore.ShowK.GetComponentInChildren<ShowMove>().Log("<color=red>[Error]Can't Find the Per Move :(</color>\n");
+            editorCore.InformationShow.GetComponentInChildren<ShowMove>().Log("<color=red>[Error]Can't Find the Per Move :(</color>\n");
         }
         
         Debug.Log("Save and Read Successfully !");

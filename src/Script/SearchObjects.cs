@@ -10,7 +10,7 @@ namespace Move_Editor.Script;
 public class SearchObject : MonoBehaviour
 {
     public GameObject dropdownper;
-    public void OnVc(string value)
+    public void OnValueChanged(string value)
     {
         string a = value;
         List<string> list = new List<string>();
@@ -41,7 +41,7 @@ public class SearchObject : MonoBehaviour
 public class SearchMove : MonoBehaviour
 {
     public GameObject dropdownper;
-    public void OnVc(string value)
+    public void OnValueChanged(string value)
     {
         List<string> list = new List<string>();
         foreach (string key in dropdownper.GetComponentInChildren<PerMoves>().permoves.Keys)

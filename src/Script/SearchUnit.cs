@@ -9,7 +9,7 @@ namespace Move_Editor.Script
     public class SearchUnit : MonoBehaviour
     {
         public GameObject dropdownper;
-        public void OnVc(string value)
+        public void OnValueChanged(string value)
         {
             List<string> keys = new List<string>();
             foreach (string key in PerUnits.units.Keys)
