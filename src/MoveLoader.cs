@@ -33,18 +33,18 @@ public class MoveLoader : MonoBehaviour
             GameObject gameObject = new GameObject();
             gameObject.name = "MoveEditorCore";
             gameObject.hideFlags = HideFlags.HideAndDontSave;
-            MoveEditorCore moveEditor = gameObject.AddComponent<MoveEditorCore>();
-            moveEditor.Init();
+            MoveEditorCore editorCore = gameObject.AddComponent<MoveEditorCore>();
+            editorCore.Init();
             List<UnitBlueprint> bluePrints = new List<UnitBlueprint>(DM.ContentDatabase.Instance().LandfallContentDatabase.GetUnitBlueprints());
-            var monkFish = bluePrints[0].Spawn(new Vector3(moveEditor.RU.transform.position.x, moveEditor.RU.transform.position.y, moveEditor.RU.transform.position.z), moveEditor.RU.transform.rotation, team: Team.Red);
-            var monkEnemy = bluePrints[0].Spawn(new Vector3(moveEditor.BU.transform.position.x, moveEditor.BU.transform.position.y, moveEditor.BU.transform.position.z), moveEditor.BU.transform.rotation, team: Team.Blue);
-            Landfall.TABS.Unit unitF = monkFish[0].GetComponentInChildren<Landfall.TABS.Unit>();
-            Landfall.TABS.Unit unitE = monkEnemy[0].GetComponentInChildren<Landfall.TABS.Unit>();
-            unitF.gameObject.transform.SetParent(moveEditor.RU.transform);
+            var redUnits = bluePrints[0].Spawn(new Vector3(editorCore.RU.transform.position.x, editorCore.RU.transform.position.y, editorCore.RU.transform.position.z), editorCore.RU.transform.rotation, team: Team.Red);
+            var blueUnits = bluePrints[0].Spawn(new Vector3(editorCore.BU.transform.position.x, editorCore.BU.transform.position.y, editorCore.BU.transform.position.z), editorCore.BU.transform.rotation, team: Team.Blue);
+            Landfall.TABS.Unit unitF = redUnits[0].GetComponentInChildren<Landfall.TABS.Unit>();
+            Landfall.TABS.Unit unitE = blueUnits[0].GetComponentInChildren<Landfall.TABS.Unit>();
+            unitF.gameObject.transform.SetParent(editorCore.RU.transform);
             unitF.data.maxHealth= float.MaxValue;
             unitF.data.health = float.MaxValue;
             unitF.gameObject.AddComponent<MovePlayUnit>();
-            unitE.gameObject.transform.SetParent(moveEditor.BU.transform);
+            unitE.gameObject.transform.SetParent(editorCore.BU.transform);
             unitE.data.maxHealth = float.MaxValue;
             unitE.data.health = float.MaxValue;
             unitE.gameObject.AddComponent<MovePlayUnit>();
@@ -80,16 +80,16 @@ public class MoveLoader : MonoBehaviour
                 {
                     if (button.gameObject.name == "Quit" && GameObject.Find("Move Editor") == null)
                     {
-                        GameObject goj = Instantiate(button.gameObject);
-                        goj.name = "Move Editor";
-                        goj.transform.parent = button.transform.parent;
-                        goj.transform.SetSiblingIndex(button.transform.GetSiblingIndex());
-                        Component comp = goj.transform.GetChild(0).GetComponent<TextMeshProUGUI>();
-                        comp.GetComponent<LocalizeText>().LocaleID = "Move Editor";
-                        UnityEngine.Object.DestroyImmediate(comp.GetComponent<LocalizeText>());
-                        UnityEngine.Object.DestroyImmediate(comp.GetComponent<MainMenuQuitGame>());
-                        goj.GetComponent<Button>().onClick.RemoveAllListeners();
-                        goj.GetComponent<Button>().onClick.AddListener(() =>
+                        GameObject editorButton = Instantiate(button.gameObject);
+                        editorButton.name = "Move Editor";
+                        editorButton.transform.parent = button.transform.parent;
+                        editorButton.transform.SetSiblingIndex(button.transform.GetSiblingIndex());
+                        Component label = editorButton.transform.GetChild(0).GetComponent<TextMeshProUGUI>();
+                        label.GetComponent<LocalizeText>().LocaleID = "Move Editor";
+                        UnityEngine.Object.DestroyImmediate(label.GetComponent<LocalizeText>());
+                        UnityEngine.Object.DestroyImmediate(label.GetComponent<MainMenuQuitGame>());
+                        editorButton.GetComponent<Button>().onClick.RemoveAllListeners();
+                        editorButton.GetComponent<Button>().onClick.AddListener(() =>
                         {
                             TABSSceneManager.LoadScene("MoveEditor", false);
                             ServiceLocator.GetService<ITimeService>().SetState(1f, 0.358f, true);

@@ -9,12 +9,12 @@ namespace Move_Editor.Script
     {
         private void Start()
         {
-            StartCoroutine("call");
+            StartCoroutine("SetUpHoldingHandler");
         }
 
-        private IEnumerator call()
+        private IEnumerator SetUpHoldingHandler()
         {
-                yield return new WaitUntil(Ihunit);
+                yield return new WaitUntil(HoldingHandlerHasNoUnit);
                 HoldingHandler holdhand = this.GetComponentInChildren<Unit>().holdingHandler;
                 Debug.Log(holdhand.gameObject.transform.root.GetComponent<Unit>());
                 Tool.SetField(holdhand, "unit", this.GetComponentInChildren<Unit>());
@@ -28,7 +28,7 @@ namespace Move_Editor.Script
 
         }
         
-        bool Ihunit()
+        bool HoldingHandlerHasNoUnit()
         {
             return Tool.GetField<HoldingHandler>(this.GetComponentInChildren<Unit>().holdingHandler, "unit") == null;
         }
