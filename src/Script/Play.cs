@@ -15,25 +15,25 @@ namespace Move_Editor.Script
         public static GameObject GetMove(MoveEditorCore core, GameObject gameObject2)
         {
             string unitid = "";
-            string colorId = "";
+            string colorText = "";
             string CD = "";
-            string randomChance = "";
-            string PermoveId = "";
-            string forcemotptpmaintain = "";
-            string damagemultipmaintain = "";
-            string screenshakemaintain = "";
+            string setColor = "";
+            string perObjectName = "";
+            string force = "";
+            string damage = "";
+            string screenShake = "";
 
             if (core.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value >= 0)
             {
 
-                PermoveId = core.PerObjectToSpawn.GetComponentInChildren<Dropdown>().options[core.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value].text;
-                EditorTools.Warning(PermoveId);
+                perObjectName = core.PerObjectToSpawn.GetComponentInChildren<Dropdown>().options[core.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value].text;
+                EditorTools.Warning(perObjectName);
             }
             if (core.Force.GetComponentInChildren<InputField>().text != null)
             {
 
-                forcemotptpmaintain = core.Force.GetComponentInChildren<InputField>().text;
-                EditorTools.Warning(forcemotptpmaintain);
+                force = core.Force.GetComponentInChildren<InputField>().text;
+                EditorTools.Warning(force);
             }
 
 
@@ -42,12 +42,12 @@ namespace Move_Editor.Script
                 unitid = core.PerUnit.GetComponentInChildren<Dropdown>().options[core.PerUnit.GetComponentInChildren<Dropdown>().value].text;
                 EditorTools.Warning(unitid);
             }
-            randomChance = core.setColor.GetComponentInChildren<Toggle>().isOn.ToString();
-            EditorTools.Warning(randomChance);
+            setColor = core.setColor.GetComponentInChildren<Toggle>().isOn.ToString();
+            EditorTools.Warning(setColor);
             if (core.setColor.GetComponentInChildren<Toggle>().isOn )
             {
-                colorId = core.RGB.GetComponentInChildren<Image>().color.r.ToString(CultureInfo.InvariantCulture) + "," + core.RGB.GetComponentInChildren<Image>().color.g.ToString(CultureInfo.InvariantCulture) + "," + core.RGB.GetComponentInChildren<Image>().color.b.ToString(CultureInfo.InvariantCulture);
-                EditorTools.Warning(colorId);
+                colorText = core.RGB.GetComponentInChildren<Image>().color.r.ToString(CultureInfo.InvariantCulture) + "," + core.RGB.GetComponentInChildren<Image>().color.g.ToString(CultureInfo.InvariantCulture) + "," + core.RGB.GetComponentInChildren<Image>().color.b.ToString(CultureInfo.InvariantCulture);
+                EditorTools.Warning(colorText);
             }
             if (core.CD.GetComponentInChildren<InputField>().text != null)
             {
@@ -58,15 +58,15 @@ namespace Move_Editor.Script
             if (core.Damage.GetComponentInChildren<InputField>().text != null)
             {
 
-                damagemultipmaintain = core.Damage.GetComponentInChildren<InputField>().text;
-                EditorTools.Warning(damagemultipmaintain);
+                damage = core.Damage.GetComponentInChildren<InputField>().text;
+                EditorTools.Warning(damage);
             }
 
             if (core.ScreenSh.GetComponentInChildren<InputField>().text != null)
             {
 
-                screenshakemaintain = core.ScreenSh.GetComponentInChildren<InputField>().text;
-                EditorTools.Warning(screenshakemaintain);
+                screenShake = core.ScreenSh.GetComponentInChildren<InputField>().text;
+                EditorTools.Warning(screenShake);
             }
 
 
@@ -79,20 +79,20 @@ namespace Move_Editor.Script
                 for (int i = 0; i < spawnObjects.Length; i++)
                 {
 
-                    if (PermoveId != null && MoveEditor.perObjects.ContainsKey(PermoveId))
-                        spawnObjects[i].objectToSpawn = MoveEditor.perObjects[PermoveId];
+                    if (perObjectName != null && MoveEditor.perObjects.ContainsKey(perObjectName))
+                        spawnObjects[i].objectToSpawn = MoveEditor.perObjects[perObjectName];
                 }
             }
-            if (screenshakemaintain != "")
+            if (screenShake != "")
             {
                 if (gameObject2.GetComponentInChildren<AddScreensShake>())
                 {
-                    AddScreensShake[] screenShake = gameObject2.GetComponentsInChildren<AddScreensShake>();
-                    foreach (var shake in screenShake)
-                        shake.amount = float.Parse(screenshakemaintain);
+                    AddScreensShake[] screenShakes = gameObject2.GetComponentsInChildren<AddScreensShake>();
+                    foreach (var shake in screenShakes)
+                        shake.amount = float.Parse(screenShake);
                 }
             }
-            if (damagemultipmaintain != "")
+            if (damage != "")
             {
                 if (gameObject2.GetComponentInChildren<Explosion>() || gameObject2.GetComponentInChildren<SpawnObject>() || gameObject2.GetComponentInChildren<AddObjectEffect>() || gameObject2.GetComponentInChildren<CollisionWeapon>() || gameObject2.GetComponentInChildren<ExplosionAddEffect>())
                 {
@@ -100,7 +100,7 @@ namespace Move_Editor.Script
                     {
                         Explosion[] explosions = gameObject2.GetComponentsInChildren<Explosion>();
                         foreach (var expl in explosions)
-                            expl.damage = float.Parse(damagemultipmaintain);
+                            expl.damage = float.Parse(damage);
                     }
                     if (gameObject2.GetComponentInChildren<SpawnObject>())
                     {
@@ -112,7 +112,7 @@ namespace Move_Editor.Script
                             {
                                 Explosion[] explosions = spannob.objectToSpawn.GetComponentsInChildren<Explosion>();
                                 foreach (var expl in explosions)
-                                    expl.damage = float.Parse(damagemultipmaintain);
+                                    expl.damage = float.Parse(damage);
                             }
                             if (spannob.objectToSpawn.GetComponentInChildren<ExplosionAddEffect>())
                             {
@@ -120,7 +120,7 @@ namespace Move_Editor.Script
                                 foreach (var expl in explAdd)
                                 {
                                     expl.EffectPrefab = GameObject.Instantiate(expl.EffectPrefab, MoveEditor.pool.transform);
-                                    expl.EffectPrefab.damageMultiplier = float.Parse(damagemultipmaintain);
+                                    expl.EffectPrefab.damageMultiplier = float.Parse(damage);
 
                                 }
                             }
@@ -131,9 +131,9 @@ namespace Move_Editor.Script
                     }
                     if (gameObject2.GetComponentInChildren<CollisionWeapon>())
                     {
-                        CollisionWeapon[] explosions = gameObject2.GetComponentsInChildren<CollisionWeapon>();
-                        foreach (var expl in explosions)
-                            expl.damage = float.Parse(damagemultipmaintain);
+                        CollisionWeapon[] weapons = gameObject2.GetComponentsInChildren<CollisionWeapon>();
+                        foreach (var weapon in weapons)
+                            weapon.damage = float.Parse(damage);
                     }
                     if (gameObject2.GetComponentInChildren<ExplosionAddEffect>())
                     {
@@ -142,7 +142,7 @@ namespace Move_Editor.Script
                         {
                             expl.EffectPrefab = GameObject.Instantiate(expl.EffectPrefab, MoveEditor.pool.transform);
 
-                            expl.EffectPrefab.damageMultiplier = float.Parse(damagemultipmaintain);
+                            expl.EffectPrefab.damageMultiplier = float.Parse(damage);
 
 
                         }
@@ -151,11 +151,11 @@ namespace Move_Editor.Script
 
                 }
             }
-            if (gameObject2.GetComponentInChildren<DodgeMove>() && forcemotptpmaintain != "" && forcemotptpmaintain != null)
+            if (gameObject2.GetComponentInChildren<DodgeMove>() && force != "" && force != null)
             {
-                DodgeMove[] dodge = gameObject2.GetComponentsInChildren<DodgeMove>();
-                foreach (var dogmove in dodge)
-                    dogmove .forceMultiplier = float.Parse(forcemotptpmaintain);
+                DodgeMove[] dodgeMoves = gameObject2.GetComponentsInChildren<DodgeMove>();
+                foreach (var dodgeMove in dodgeMoves)
+                    dodgeMove.forceMultiplier = float.Parse(force);
             }
             if (gameObject2.GetComponentInChildren<UnitSpawner>() && unitid != "" && unitid != null)
             {
@@ -166,18 +166,18 @@ namespace Move_Editor.Script
                     UnitBlueprint val = unitSpawners[i].unitBlueprint;
                     foreach (IDatabaseEntity entity in LandfallUnitDatabase.GetDatabase().UnitList)
                     {
-                        UnitBlueprint Test2 = (UnitBlueprint)(object)entity;
-                        if ((Test2.Entity.GUID.m_ID == int.Parse(unitid)) && Test2.Entity.GUID.m_modID == -2) val = Test2;
+                        UnitBlueprint blueprint = (UnitBlueprint)(object)entity;
+                        if ((blueprint.Entity.GUID.m_ID == int.Parse(unitid)) && blueprint.Entity.GUID.m_modID == -2) val = blueprint;
 
                     }
                     unitSpawners[i].unitBlueprint = val;
                 }
             }
-            if (colorId != "" && colorId != null)
+            if (colorText != "" && colorText != null)
             {
-                if (randomChance == "" || bool.Parse(randomChance))
+                if (setColor == "" || bool.Parse(setColor))
                 {
-                    string[] splitstring = colorId.Split(',');
+                    string[] splitstring = colorText.Split(',');
                     Color color = new Color(float.Parse(splitstring[0], CultureInfo.InvariantCulture), float.Parse(splitstring[1], CultureInfo.InvariantCulture), float.Parse(splitstring[2], CultureInfo.InvariantCulture));
 
 
@@ -256,13 +256,13 @@ namespace Move_Editor.Script
                     }
                     if (gameObject2.GetComponentInChildren<AddObjectEffect>())
                     {
-                        AddObjectEffect[] addeffect = gameObject2.GetComponentsInChildren<AddObjectEffect>();
-                        foreach (AddObjectEffect add in addeffect)
+                        AddObjectEffect[] objectEffects = gameObject2.GetComponentsInChildren<AddObjectEffect>();
+                        foreach (AddObjectEffect objectEffect in objectEffects)
                         {
-                            add.EffectPrefab = GameObject.Instantiate(add.EffectPrefab, MoveEditor.pool.transform);
-                            GameObject effet = add.EffectPrefab.gameObject;
+                            objectEffect.EffectPrefab = GameObject.Instantiate(objectEffect.EffectPrefab, MoveEditor.pool.transform);
+                            GameObject effect = objectEffect.EffectPrefab.gameObject;
 
-                            Renderer[] renderers2 = effet.GetComponentsInChildren<Renderer>();
+                            Renderer[] renderers2 = effect.GetComponentsInChildren<Renderer>();
                             foreach (Renderer renderer in renderers2)
                             {
                                 List<Material> listMat = new List<Material>();
@@ -274,9 +274,9 @@ namespace Move_Editor.Script
                                 renderer.materials = listMat.ToArray();
                             }
 
-                            if (effet.GetComponentInChildren<ParticleSystemRenderer>())
+                            if (effect.GetComponentInChildren<ParticleSystemRenderer>())
                             {
-                                ParticleSystemRenderer[] renderers3 = effet.GetComponentsInChildren<ParticleSystemRenderer>();
+                                ParticleSystemRenderer[] renderers3 = effect.GetComponentsInChildren<ParticleSystemRenderer>();
                                 foreach (ParticleSystemRenderer rend in renderers3)
                                 {
                                     if (!core.UseParticle.GetComponentInChildren<Toggle>().isOn)
@@ -299,12 +299,12 @@ namespace Move_Editor.Script
             }
             if (CD != null && CD != "")
             {
-                ConditionalEvent[] Conditional = gameObject2.GetComponentsInChildren<ConditionalEvent>();
-                foreach (ConditionalEvent con in Conditional)
+                ConditionalEvent[] conditionalEvents = gameObject2.GetComponentsInChildren<ConditionalEvent>();
+                foreach (ConditionalEvent conditionalEvent in conditionalEvents)
                 {
-                    foreach (ConditionalEventInstance EvenInst in con.events)
+                    foreach (ConditionalEventInstance eventInstance in conditionalEvent.events)
                     {
-                        foreach (EventCondition eventCondition in EvenInst.conditions)
+                        foreach (EventCondition eventCondition in eventInstance.conditions)
                             if (eventCondition.conditionType == EventCondition.ConditionType.Random)
                             {
                                 eventCondition.counter = float.Parse(CD);
@@ -322,33 +322,33 @@ namespace Move_Editor.Script
         public MoveEditorCore editorCore;
         public void PlayMove()
         {
-            float Force1 = 1f;
-            float.TryParse(editorCore.Force.GetComponentInChildren<InputField>().text, out Force1);
-            string PermoveId1 = editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text;
-            editorCore.ForceBox.GetComponentInChildren<Rigidbody>().AddForce(editorCore.ForceBox.transform.up * Force1 * 1200, ForceMode.Acceleration);
+            float force = 1f;
+            float.TryParse(editorCore.Force.GetComponentInChildren<InputField>().text, out force);
+            string perMoveName = editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text;
+            editorCore.ForceBox.GetComponentInChildren<Rigidbody>().AddForce(editorCore.ForceBox.transform.up * force * 1200, ForceMode.Acceleration);
             if (editorCore.PerObjectToSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value].text] != null)
             {
                 editorCore.RU.transform.GetChild(0).GetComponentInChildren<Unit>().data.targetData = editorCore.BU.transform.GetChild(0).GetComponentInChildren<Unit>().data;
-                GameObject naageui = GameObject.Instantiate(editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text], editorCore.RU.transform.GetChild(0).position, editorCore.RU.transform.GetChild(0).rotation, editorCore.RU.transform.GetChild(0));
-                EditorTools.SetHideFlags<GameObject>(naageui, HideFlags.DontSave);
+                GameObject move = GameObject.Instantiate(editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<Dropdown>().options[editorCore.PerMove.GetComponentInChildren<Dropdown>().value].text], editorCore.RU.transform.GetChild(0).position, editorCore.RU.transform.GetChild(0).rotation, editorCore.RU.transform.GetChild(0));
+                EditorTools.SetHideFlags<GameObject>(move, HideFlags.DontSave);
 
 
-                if (naageui.GetComponentInChildren<SpawnObject>())
+                if (move.GetComponentInChildren<SpawnObject>())
                 {
-                    SpawnObject[] spaw = naageui.GetComponentsInChildren<SpawnObject>();
-                    foreach (SpawnObject sapob in spaw)
-                        sapob.objectToSpawn = editorCore.PerObjectToSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value].text];
+                    SpawnObject[] spawnObjects = move.GetComponentsInChildren<SpawnObject>();
+                    foreach (SpawnObject spawnObject in spawnObjects)
+                        spawnObject.objectToSpawn = editorCore.PerObjectToSpawn.GetComponentInChildren<PerObjects>().perobjects[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().options[editorCore.PerObjectToSpawn.GetComponentInChildren<Dropdown>().value].text];
 
 
 
                 }
                 if (editorCore.ScreenSh.GetComponentInChildren<InputField>().text != "")
-                    if (naageui.GetComponentInChildren<AddScreensShake>())
+                    if (move.GetComponentInChildren<AddScreensShake>())
                     {
                         float scal = 1f;
                         float.TryParse(editorCore.ScreenSh.GetComponentInChildren<InputField>().text, out scal);
-                        AddScreensShake[] screenShake = naageui.GetComponentsInChildren<AddScreensShake>();
-                        foreach (var shake in screenShake)
+                        AddScreensShake[] screenShakes = move.GetComponentsInChildren<AddScreensShake>();
+                        foreach (var shake in screenShakes)
                             shake.amount = scal;
                     }
 
@@ -357,32 +357,32 @@ namespace Move_Editor.Script
                 {
 
 
-                    if (naageui.GetComponentInChildren<Explosion>() || naageui.GetComponentInChildren<SpawnObject>() || naageui.GetComponentInChildren<AddObjectEffect>() || naageui.GetComponentInChildren<CollisionWeapon>() || naageui.GetComponentInChildren<ExplosionAddEffect>())
+                    if (move.GetComponentInChildren<Explosion>() || move.GetComponentInChildren<SpawnObject>() || move.GetComponentInChildren<AddObjectEffect>() || move.GetComponentInChildren<CollisionWeapon>() || move.GetComponentInChildren<ExplosionAddEffect>())
                     {
                         float scal = 100;
                         float.TryParse(editorCore.Damage.GetComponentInChildren<InputField>().text, out scal);
-                        if (naageui.GetComponentInChildren<Explosion>())
+                        if (move.GetComponentInChildren<Explosion>())
                         {
-                            Explosion[] explosions = naageui.GetComponentsInChildren<Explosion>();
+                            Explosion[] explosions = move.GetComponentsInChildren<Explosion>();
                             foreach (var expl in explosions)
                                 expl.damage = scal;
                         }
-                        if (naageui.GetComponentInChildren<SpawnObject>())
+                        if (move.GetComponentInChildren<SpawnObject>())
                         {
-                            SpawnObject[] spanobj = naageui.GetComponentsInChildren<SpawnObject>();
-                            foreach (var spannob in spanobj)
+                            SpawnObject[] spawnObjects = move.GetComponentsInChildren<SpawnObject>();
+                            foreach (var spawnObject in spawnObjects)
                             {
-                                spannob.objectToSpawn = GameObject.Instantiate(spannob.objectToSpawn, MoveEditor.pool.transform);
-                                if (spannob.objectToSpawn.GetComponentInChildren<Explosion>())
+                                spawnObject.objectToSpawn = GameObject.Instantiate(spawnObject.objectToSpawn, MoveEditor.pool.transform);
+                                if (spawnObject.objectToSpawn.GetComponentInChildren<Explosion>())
                                 {
-                                    Explosion[] explosions = spannob.objectToSpawn.GetComponentsInChildren<Explosion>();
+                                    Explosion[] explosions = spawnObject.objectToSpawn.GetComponentsInChildren<Explosion>();
                                     foreach (var expl in explosions)
                                         expl.damage = scal;
                                 }
-                                EditorTools.SetColor(spannob.objectToSpawn, editorCore.RGB.GetComponentInChildren<Image>().color, editorCore.UseParticle.GetComponentInChildren<Toggle>().isOn);
-                                if (spannob.objectToSpawn.GetComponentInChildren<ExplosionAddEffect>())
+                                EditorTools.SetColor(spawnObject.objectToSpawn, editorCore.RGB.GetComponentInChildren<Image>().color, editorCore.UseParticle.GetComponentInChildren<Toggle>().isOn);
+                                if (spawnObject.objectToSpawn.GetComponentInChildren<ExplosionAddEffect>())
                                 {
-                                    ExplosionAddEffect[] explAdd = spannob.objectToSpawn.GetComponentsInChildren<ExplosionAddEffect>();
+                                    ExplosionAddEffect[] explAdd = spawnObject.objectToSpawn.GetComponentsInChildren<ExplosionAddEffect>();
                                     foreach (var expl in explAdd)
                                     {
                                         expl.EffectPrefab = GameObject.Instantiate(expl.EffectPrefab, MoveEditor.pool.transform);
@@ -394,15 +394,15 @@ namespace Move_Editor.Script
 
                             }
                         }
-                        if (naageui.GetComponentInChildren<CollisionWeapon>())
+                        if (move.GetComponentInChildren<CollisionWeapon>())
                         {
-                            CollisionWeapon[] explosions = naageui.GetComponentsInChildren<CollisionWeapon>();
-                            foreach (var expl in explosions)
-                                expl.damage = scal;
+                            CollisionWeapon[] weapons = move.GetComponentsInChildren<CollisionWeapon>();
+                            foreach (var weapon in weapons)
+                                weapon.damage = scal;
                         }
-                        if (naageui.GetComponentInChildren<ExplosionAddEffect>())
+                        if (move.GetComponentInChildren<ExplosionAddEffect>())
                         {
-                            ExplosionAddEffect[] explAdd = naageui.GetComponentsInChildren<ExplosionAddEffect>();
+                            ExplosionAddEffect[] explAdd = move.GetComponentsInChildren<ExplosionAddEffect>();
                             foreach (var expl in explAdd)
                             {
                                 expl.EffectPrefab = GameObject.Instantiate(expl.EffectPrefab, MoveEditor.pool.transform);
@@ -416,17 +416,17 @@ namespace Move_Editor.Script
 
                     }
                 }
-                if (naageui.GetComponentInChildren<DodgeMove>() && editorCore.Force.GetComponentInChildren<InputField>().text != "")
+                if (move.GetComponentInChildren<DodgeMove>() && editorCore.Force.GetComponentInChildren<InputField>().text != "")
                 {
                     float scal = 1f;
                     float.TryParse(editorCore.Force.GetComponentInChildren<InputField>().text, out scal);
-                    DodgeMove[] dodge = naageui.GetComponentsInChildren<DodgeMove>();
-                    foreach (var dogmove in dodge)
-                        dogmove.forceMultiplier = scal;
+                    DodgeMove[] dodgeMoves = move.GetComponentsInChildren<DodgeMove>();
+                    foreach (var dodgeMove in dodgeMoves)
+                        dodgeMove.forceMultiplier = scal;
                 }
-                if (naageui.GetComponentInChildren<UnitSpawner>() && PerUnits.units[editorCore.PerUnit.GetComponentInChildren<Dropdown>().options[editorCore.PerUnit.GetComponentInChildren<Dropdown>().value].text] != null)
+                if (move.GetComponentInChildren<UnitSpawner>() && PerUnits.units[editorCore.PerUnit.GetComponentInChildren<Dropdown>().options[editorCore.PerUnit.GetComponentInChildren<Dropdown>().value].text] != null)
                 {
-                    UnitSpawner[] unitSpawners = naageui.GetComponentsInChildren<UnitSpawner>();
+                    UnitSpawner[] unitSpawners = move.GetComponentsInChildren<UnitSpawner>();
                     foreach (var unitSpawner in unitSpawners)
                         unitSpawner.unitBlueprint = PerUnits.units[editorCore.PerUnit.GetComponentInChildren<Dropdown>().options[editorCore.PerUnit.GetComponentInChildren<Dropdown>().value].text];
                 }
@@ -445,7 +445,7 @@ namespace Move_Editor.Script
                     material.EnableKeyword("_ALPHABLEND_ON");
                     material.color = color;
                     material.renderQueue = 3000;
-                    Renderer[] renderers = naageui.GetComponentsInChildren<Renderer>();
+                    Renderer[] renderers = move.GetComponentsInChildren<Renderer>();
                     foreach (Renderer renderer in renderers)
                     {
                         List<Material> listMat = new List<Material>();
@@ -456,9 +456,9 @@ namespace Move_Editor.Script
                         }
                         renderer.materials = listMat.ToArray();
                     }
-                    if (naageui.GetComponentInChildren<ParticleSystemRenderer>())
+                    if (move.GetComponentInChildren<ParticleSystemRenderer>())
                     {
-                        ParticleSystemRenderer[] renderers2 = naageui.GetComponentsInChildren<ParticleSystemRenderer>();
+                        ParticleSystemRenderer[] renderers2 = move.GetComponentsInChildren<ParticleSystemRenderer>();
                         foreach (ParticleSystemRenderer rend in renderers2)
                         {
 
@@ -476,14 +476,14 @@ namespace Move_Editor.Script
                         }
                     }
 
-                    if (naageui.GetComponentInChildren<SpawnObject>())
+                    if (move.GetComponentInChildren<SpawnObject>())
                     {
-                        SpawnObject[] spawn = naageui.GetComponentsInChildren<SpawnObject>();
-                        foreach (SpawnObject spaobj in spawn)
+                        SpawnObject[] spawnObjects = move.GetComponentsInChildren<SpawnObject>();
+                        foreach (SpawnObject spawnObject in spawnObjects)
                         {
-                            if (spaobj.objectToSpawn.transform.parent != MoveEditor.pool.transform)
-                                spaobj.objectToSpawn = GameObject.Instantiate(spaobj.objectToSpawn, MoveEditor.pool.transform);
-                            Renderer[] renderers2 = spaobj.objectToSpawn.GetComponentsInChildren<Renderer>();
+                            if (spawnObject.objectToSpawn.transform.parent != MoveEditor.pool.transform)
+                                spawnObject.objectToSpawn = GameObject.Instantiate(spawnObject.objectToSpawn, MoveEditor.pool.transform);
+                            Renderer[] renderers2 = spawnObject.objectToSpawn.GetComponentsInChildren<Renderer>();
                             foreach (Renderer renderer in renderers2)
                             {
                                 List<Material> listMat = new List<Material>();
@@ -495,9 +495,9 @@ namespace Move_Editor.Script
                                 renderer.materials = listMat.ToArray();
                             }
 
-                            if (spaobj.objectToSpawn.GetComponentInChildren<ParticleSystemRenderer>())
+                            if (spawnObject.objectToSpawn.GetComponentInChildren<ParticleSystemRenderer>())
                             {
-                                ParticleSystemRenderer[] renderers3 = spaobj.objectToSpawn.GetComponentsInChildren<ParticleSystemRenderer>();
+                                ParticleSystemRenderer[] renderers3 = spawnObject.objectToSpawn.GetComponentsInChildren<ParticleSystemRenderer>();
                                 foreach (ParticleSystemRenderer rend in renderers3)
                                 {
                                     if (!editorCore.UseParticle.GetComponentInChildren<Toggle>().isOn)
@@ -515,15 +515,15 @@ namespace Move_Editor.Script
                         }
 
                     }
-                    if (naageui.GetComponentInChildren<AddObjectEffect>())
+                    if (move.GetComponentInChildren<AddObjectEffect>())
                     {
-                        AddObjectEffect[] addeffect = naageui.GetComponentsInChildren<AddObjectEffect>();
-                        foreach (AddObjectEffect add in addeffect)
+                        AddObjectEffect[] objectEffects = move.GetComponentsInChildren<AddObjectEffect>();
+                        foreach (AddObjectEffect objectEffect in objectEffects)
                         {
-                            add.EffectPrefab = GameObject.Instantiate(add.EffectPrefab, MoveEditor.pool.transform);
-                            GameObject effet = add.EffectPrefab.gameObject;
+                            objectEffect.EffectPrefab = GameObject.Instantiate(objectEffect.EffectPrefab, MoveEditor.pool.transform);
+                            GameObject effect = objectEffect.EffectPrefab.gameObject;
 
-                            Renderer[] renderers2 = effet.GetComponentsInChildren<Renderer>();
+                            Renderer[] renderers2 = effect.GetComponentsInChildren<Renderer>();
                             foreach (Renderer renderer in renderers2)
                             {
                                 List<Material> listMat = new List<Material>();
@@ -535,9 +535,9 @@ namespace Move_Editor.Script
                                 renderer.materials = listMat.ToArray();
                             }
 
-                            if (effet.GetComponentInChildren<ParticleSystemRenderer>())
+                            if (effect.GetComponentInChildren<ParticleSystemRenderer>())
                             {
-                                ParticleSystemRenderer[] renderers3 = effet.GetComponentsInChildren<ParticleSystemRenderer>();
+                                ParticleSystemRenderer[] renderers3 = effect.GetComponentsInChildren<ParticleSystemRenderer>();
                                 foreach (ParticleSystemRenderer rend in renderers3)
                                 {
                                     if (!editorCore.UseParticle.GetComponentInChildren<Toggle>().isOn)
@@ -561,12 +561,12 @@ namespace Move_Editor.Script
                 {
                     float scal = 10;
                     float.TryParse(editorCore.CD.GetComponentInChildren<InputField>().text, out scal);
-                    ConditionalEvent[] Conditional = naageui.GetComponentsInChildren<ConditionalEvent>();
-                    foreach (ConditionalEvent con in Conditional)
+                    ConditionalEvent[] conditionalEvents = move.GetComponentsInChildren<ConditionalEvent>();
+                    foreach (ConditionalEvent conditionalEvent in conditionalEvents)
                     {
-                        foreach (ConditionalEventInstance EvenInst in con.events)
+                        foreach (ConditionalEventInstance eventInstance in conditionalEvent.events)
                         {
-                            foreach (EventCondition eventCondition in EvenInst.conditions)
+                            foreach (EventCondition eventCondition in eventInstance.conditions)
                                 if (eventCondition.conditionType == EventCondition.ConditionType.Random)
                                 {
                                     eventCondition.counter = scal;
@@ -577,9 +577,9 @@ namespace Move_Editor.Script
 
                     }
                 }
-                ConditionalEvent[] cond = naageui.GetComponentsInChildren<ConditionalEvent>();
-                foreach (ConditionalEvent con in cond)
-                    con.DoMovesAndContinuousEvent(con.NetworkId);
+                ConditionalEvent[] cond = move.GetComponentsInChildren<ConditionalEvent>();
+                foreach (ConditionalEvent conditionalEvent in cond)
+                    conditionalEvent.DoMovesAndContinuousEvent(conditionalEvent.NetworkId);
             }
         }
 
