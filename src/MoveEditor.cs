@@ -37,7 +37,7 @@ namespace Move_Editor
 
         private void Awake()
         {
-            StartCoroutine(GetEnumerator());
+            StartCoroutine(LoadMoves());
         }
 
         void SpawnPer()
@@ -91,7 +91,7 @@ namespace Move_Editor
             }
         }
 
-        private IEnumerator GetEnumerator()
+        private IEnumerator LoadMoves()
         {
             yield return new WaitUntil(() => FindObjectOfType<ServiceLocator>() != null);
             yield return new WaitUntil(() => ServiceLocator.GetService<ISaveLoaderService>() != null);
@@ -178,9 +178,9 @@ namespace Move_Editor
             {
                 List<string> moves = new List<string>();
                 StreamReader reader = new StreamReader(allmoves[i]);
-                ReaderTexttoJson reader2 = new ReaderTexttoJson(reader);
+                ReaderTexttoJson moveFile = new ReaderTexttoJson(reader);
                 reader.Close();
-                ReadMove(reader2);
+                ReadMove(moveFile);
             }
             secondread = true;
             ServiceLocator.GetService<CustomContentLoaderModIO>().QuickRefresh(WorkshopContentType.Mod, null);
@@ -222,7 +222,7 @@ namespace Move_Editor
             );
         }
 
-        public void ReadMove(ReaderTexttoJson move)
+        public void ReadMove(ReaderTexttoJson moveFile)
         {
             string name = "";
             string pername = "";
@@ -237,64 +237,64 @@ namespace Move_Editor
             string sc = "";
             string setcolor = "True";
             string setparticle = "True";
-            move.json.TryGetValue("Name", out name);
+            moveFile.json.TryGetValue("Name", out name);
             EditorTools.Warning(name);
-            move.json.TryGetValue("ModID", out modid);
+            moveFile.json.TryGetValue("ModID", out modid);
             EditorTools.Warning(modid);
-            move.json.TryGetValue("ID", out id);
+            moveFile.json.TryGetValue("ID", out id);
             EditorTools.Warning(id);
-            move.json.TryGetValue("PerMove", out pername);
+            moveFile.json.TryGetValue("PerMove", out pername);
             EditorTools.Warning(pername);
-            move.json.TryGetValue("PerSpawn", out Spawn);
+            moveFile.json.TryGetValue("PerSpawn", out Spawn);
             EditorTools.Warning(Spawn);
-            move.json.TryGetValue("PerForce", out forcem);
+            moveFile.json.TryGetValue("PerForce", out forcem);
             EditorTools.Warning(forcem);
-            move.json.TryGetValue("PerUnitId", out unitid);
+            moveFile.json.TryGetValue("PerUnitId", out unitid);
             EditorTools.Warning(unitid);
-            move.json.TryGetValue("Color", out color);
+            moveFile.json.TryGetValue("Color", out color);
             EditorTools.Warning(color);
-            move.json.TryGetValue("CD", out cd);
+            moveFile.json.TryGetValue("CD", out cd);
             EditorTools.Warning(cd);
-            move.json.TryGetValue("Damage", out damage);
+            moveFile.json.TryGetValue("Damage", out damage);
             EditorTools.Warning(damage);
-            move.json.TryGetValue("SC", out sc);
+            moveFile.json.TryGetValue("SC", out sc);
             EditorTools.Warning(sc);
-            move.json.TryGetValue("SetColor?", out setcolor);
+            moveFile.json.TryGetValue("SetColor?", out setcolor);
             EditorTools.Warning(setcolor);
-            if (move.json.ContainsKey("UseParticle?"))
+            if (moveFile.json.ContainsKey("UseParticle?"))
             {
-                move.json.TryGetValue("UseParticle?", out setparticle);
+                moveFile.json.TryGetValue("UseParticle?", out setparticle);
                 EditorTools.Warning(setparticle);
             }
             GameObject per = new GameObject();
             permoves.TryGetValue(pername ?? "", out per);
             if (per == null)
                 return;
-            GameObject move2 = UnityEngine.Object.Instantiate(per, pool.transform);
-            move2.transform.SetParent(pool.transform);
-            EditorTools.SetHideFlags(move2, HideFlags.DontSave);
+            GameObject move = UnityEngine.Object.Instantiate(per, pool.transform);
+            move.transform.SetParent(pool.transform);
+            EditorTools.SetHideFlags(move, HideFlags.DontSave);
 
-            move2.GetComponentInChildren<SpecialAbility>().Entity.Name = name;
+            move.GetComponentInChildren<SpecialAbility>().Entity.Name = name;
             int intmodid = 1;
             int intmoveid = 114514;
             int.TryParse(modid, out intmodid);
             int.TryParse(id, out intmoveid);
-            move2.GetComponentInChildren<SpecialAbility>().Entity.GUID = new DatabaseID(intmodid, intmoveid);
+            move.GetComponentInChildren<SpecialAbility>().Entity.GUID = new DatabaseID(intmodid, intmoveid);
 
-            move2.GetComponentInChildren<SpecialAbility>().Entity.SpriteIcon = GetSprite(name);
+            move.GetComponentInChildren<SpecialAbility>().Entity.SpriteIcon = GetSprite(name);
 
-            EditorTools.SetField(move2.GetComponentInChildren<CharacterItem>(), "m_showInEditor", true);
+            EditorTools.SetField(move.GetComponentInChildren<CharacterItem>(), "m_showInEditor", true);
 
-            EditorTools.Warning(Tool.GetField(move2.GetComponentInChildren<CharacterItem>(), "m_showInEditor"));
-            if (move2.GetComponentInChildren<UnitSpawner>())
+            EditorTools.Warning(Tool.GetField(move.GetComponentInChildren<CharacterItem>(), "m_showInEditor"));
+            if (move.GetComponentInChildren<UnitSpawner>())
             {
                 if (!secondread)
                 {
-                    readers.Add(move);
+                    readers.Add(moveFile);
                     return;
                 }
             }
-            move2.GetComponentInChildren<SpecialAbility>().tags = new List<CharacterItem.Tag>(1)
+            move.GetComponentInChildren<SpecialAbility>().tags = new List<CharacterItem.Tag>(1)
             {
                 new CharacterItem.Tag()
                 {
@@ -303,22 +303,22 @@ namespace Move_Editor
                 }
 
             };
-            Color Scolor = Color.white;
+            Color moveColor = Color.white;
             if (color != "" && color != null)
             {
                 if (string.IsNullOrEmpty(setcolor) || bool.Parse(setcolor))
                 {
-                    string[] colorss = color.Split(',');
-                    Scolor = new Color(float.Parse(colorss[0], CultureInfo.InvariantCulture), float.Parse(colorss[1], CultureInfo.InvariantCulture), float.Parse(colorss[2], CultureInfo.InvariantCulture));
-                    if (colorss.Length == 4)
-                        Scolor = new Color(float.Parse(colorss[0], CultureInfo.InvariantCulture), float.Parse(colorss[1], CultureInfo.InvariantCulture), float.Parse(colorss[2], CultureInfo.InvariantCulture), float.Parse(colorss[3], CultureInfo.InvariantCulture));
-                    EditorTools.SetColor(move2, Scolor, bool.Parse(setparticle));
+                    string[] channels = color.Split(',');
+                    moveColor = new Color(float.Parse(channels[0], CultureInfo.InvariantCulture), float.Parse(channels[1], CultureInfo.InvariantCulture), float.Parse(channels[2], CultureInfo.InvariantCulture));
+                    if (channels.Length == 4)
+                        moveColor = new Color(float.Parse(channels[0], CultureInfo.InvariantCulture), float.Parse(channels[1], CultureInfo.InvariantCulture), float.Parse(channels[2], CultureInfo.InvariantCulture), float.Parse(channels[3], CultureInfo.InvariantCulture));
+                    EditorTools.SetColor(move, moveColor, bool.Parse(setparticle));
                 }
             }
 
-            if (move2.GetComponentInChildren<SpawnObject>())
+            if (move.GetComponentInChildren<SpawnObject>())
             {
-                SpawnObject[] spawns = move2.GetComponentsInChildren<SpawnObject>();
+                SpawnObject[] spawns = move.GetComponentsInChildren<SpawnObject>();
                 for (int i = 0; i < spawns.Length; i++)
                 {
                     if (Spawn != null && perObjects.ContainsKey(Spawn))
@@ -327,9 +327,9 @@ namespace Move_Editor
             }
             if (sc != "" && sc != null)
             {
-                if (move2.GetComponentInChildren<AddScreensShake>())
+                if (move.GetComponentInChildren<AddScreensShake>())
                 {
-                    AddScreensShake[] screenShake = move2.GetComponentsInChildren<AddScreensShake>();
+                    AddScreensShake[] screenShake = move.GetComponentsInChildren<AddScreensShake>();
                     foreach (AddScreensShake ss in screenShake)
                     {
                         ss.amount = float.Parse(sc);
@@ -338,100 +338,100 @@ namespace Move_Editor
             }
             if (damage != "" && damage != null)
             {
-                if (move2.GetComponentInChildren<Explosion>() || move2.GetComponentInChildren<SpawnObject>() || move2.GetComponentInChildren<AddObjectEffect>() || move2.GetComponentInChildren<CollisionWeapon>() || move2.GetComponentInChildren<ExplosionAddEffect>())
+                if (move.GetComponentInChildren<Explosion>() || move.GetComponentInChildren<SpawnObject>() || move.GetComponentInChildren<AddObjectEffect>() || move.GetComponentInChildren<CollisionWeapon>() || move.GetComponentInChildren<ExplosionAddEffect>())
                 {
-                    if (move2.GetComponentInChildren<Explosion>())
+                    if (move.GetComponentInChildren<Explosion>())
                     {
-                        Explosion[] explosion = move2.GetComponentsInChildren<Explosion>();
-                        foreach (Explosion item in explosion)
+                        Explosion[] explosions = move.GetComponentsInChildren<Explosion>();
+                        foreach (Explosion item in explosions)
                         {
                             item.damage = float.Parse(damage);
                         }
                     }
-                    if (move2.GetComponentInChildren<SpawnObject>())
+                    if (move.GetComponentInChildren<SpawnObject>())
                     {
-                        SpawnObject[] spawnObject = move2.GetComponentsInChildren<SpawnObject>();
-                        foreach (SpawnObject item in spawnObject)
+                        SpawnObject[] spawnObjects = move.GetComponentsInChildren<SpawnObject>();
+                        foreach (SpawnObject item in spawnObjects)
                         {
                             item.objectToSpawn = UnityEngine.Object.Instantiate(item.objectToSpawn, pool.transform);
-                            EditorTools.SetColor(item.objectToSpawn, Scolor, bool.Parse(setparticle));
+                            EditorTools.SetColor(item.objectToSpawn, moveColor, bool.Parse(setparticle));
                             if (item.objectToSpawn.GetComponentInChildren<Explosion>())
                             {
-                                Explosion[] explosion = item.objectToSpawn.GetComponentsInChildren<Explosion>();
-                                foreach (Explosion item2 in explosion)
+                                Explosion[] explosions = item.objectToSpawn.GetComponentsInChildren<Explosion>();
+                                foreach (Explosion item2 in explosions)
                                 {
                                     item2.damage = float.Parse(damage);
                                 }
                             }
                             if (item.objectToSpawn.GetComponentInChildren<ExplosionAddEffect>())
                             {
-                                ExplosionAddEffect[] explosion = item.objectToSpawn.GetComponentsInChildren<ExplosionAddEffect>();
-                                foreach (ExplosionAddEffect item2 in explosion)
+                                ExplosionAddEffect[] addEffects = item.objectToSpawn.GetComponentsInChildren<ExplosionAddEffect>();
+                                foreach (ExplosionAddEffect item2 in addEffects)
                                 {
                                     item2.EffectPrefab = UnityEngine.Object.Instantiate(item2.EffectPrefab, pool.transform);
                                     item2.EffectPrefab.damageMultiplier = float.Parse(damage);
-                                    EditorTools.SetColor(item2.EffectPrefab.gameObject, Scolor, bool.Parse(setparticle));
+                                    EditorTools.SetColor(item2.EffectPrefab.gameObject, moveColor, bool.Parse(setparticle));
                                 }
                             }
                             if (item.objectToSpawn.GetComponentInChildren<AddObjectEffect>())
                             {
-                                AddObjectEffect[] explosion = item.objectToSpawn.GetComponentsInChildren<AddObjectEffect>();
-                                foreach (AddObjectEffect item2 in explosion)
+                                AddObjectEffect[] objectEffects = item.objectToSpawn.GetComponentsInChildren<AddObjectEffect>();
+                                foreach (AddObjectEffect item2 in objectEffects)
                                 {
                                     item2.EffectPrefab = UnityEngine.Object.Instantiate(item2.EffectPrefab, pool.transform);
                                     item2.EffectPrefab.damageMultiplier = float.Parse(damage);
-                                    EditorTools.SetColor(item2.EffectPrefab.gameObject, Scolor, bool.Parse(setparticle));
+                                    EditorTools.SetColor(item2.EffectPrefab.gameObject, moveColor, bool.Parse(setparticle));
                                 }
                             }
                         }
                     }
-                    if (move2.GetComponentInChildren<AddObjectEffect>())
+                    if (move.GetComponentInChildren<AddObjectEffect>())
                     {
-                        AddObjectEffect[] addObject = move2.GetComponentsInChildren<AddObjectEffect>();
-                        foreach (AddObjectEffect item in addObject)
+                        AddObjectEffect[] objectEffects = move.GetComponentsInChildren<AddObjectEffect>();
+                        foreach (AddObjectEffect item in objectEffects)
                         {
                             item.EffectPrefab = UnityEngine.Object.Instantiate(item.EffectPrefab, pool.transform);
                             item.EffectPrefab.damageMultiplier = float.Parse(damage);
-                            EditorTools.SetColor(item.EffectPrefab.gameObject, Scolor, bool.Parse(setparticle));
+                            EditorTools.SetColor(item.EffectPrefab.gameObject, moveColor, bool.Parse(setparticle));
                         }
                     }
-                    if (move2.GetComponentInChildren<CollisionWeapon>())
+                    if (move.GetComponentInChildren<CollisionWeapon>())
                     {
-                        CollisionWeapon[] collision = move2.GetComponentsInChildren<CollisionWeapon>();
+                        CollisionWeapon[] collision = move.GetComponentsInChildren<CollisionWeapon>();
                         foreach (CollisionWeapon item in collision)
                         {
                             item.damage = float.Parse(damage);
                         }
                     }
-                    if (move2.GetComponentInChildren<ExplosionAddEffect>())
+                    if (move.GetComponentInChildren<ExplosionAddEffect>())
                     {
-                        ExplosionAddEffect[] addObject = move2.GetComponentsInChildren<ExplosionAddEffect>();
-                        foreach (ExplosionAddEffect item in addObject)
+                        ExplosionAddEffect[] addEffects = move.GetComponentsInChildren<ExplosionAddEffect>();
+                        foreach (ExplosionAddEffect item in addEffects)
                         {
                             item.EffectPrefab = UnityEngine.Object.Instantiate(item.EffectPrefab, pool.transform);
                             item.EffectPrefab.damageMultiplier = float.Parse(damage);
-                            EditorTools.SetColor(item.gameObject, Scolor, bool.Parse(setparticle));
+                            EditorTools.SetColor(item.gameObject, moveColor, bool.Parse(setparticle));
                         }
                     }
                 }
 
             }
-            if (move2.GetComponentInChildren<DodgeMove>())
+            if (move.GetComponentInChildren<DodgeMove>())
             {
                 if (forcem != "" && forcem != null)
                 {
-                    DodgeMove[] dodgem = move2.GetComponentsInChildren<DodgeMove>();
+                    DodgeMove[] dodgem = move.GetComponentsInChildren<DodgeMove>();
                     foreach (DodgeMove item in dodgem)
                     {
                         item.forceMultiplier = float.Parse(forcem);
                     }
                 }
             }
-            if (move2.GetComponentInChildren<UnitSpawner>())
+            if (move.GetComponentInChildren<UnitSpawner>())
             {
                 if (unitid != "" && unitid != null)
                 {
-                    UnitSpawner[] unitSpawners = move2.GetComponentsInChildren<UnitSpawner>();
+                    UnitSpawner[] unitSpawners = move.GetComponentsInChildren<UnitSpawner>();
                     for (int i = 0; i < unitSpawners.Length; i++)
                     {
                         UnitBlueprint unit = unitSpawners[i].unitBlueprint;
@@ -442,7 +442,7 @@ namespace Move_Editor
             }
             if (cd != "" && cd != null)
             {
-                ConditionalEvent[] cdevents = move2.GetComponentsInChildren<ConditionalEvent>();
+                ConditionalEvent[] cdevents = move.GetComponentsInChildren<ConditionalEvent>();
                 foreach (ConditionalEvent cdevent in cdevents)
                 {
                     foreach (ConditionalEventInstance eventInstance in cdevent.events)
@@ -465,12 +465,12 @@ namespace Move_Editor
             EditorTools.Error(Tool.GetField(ContentDatabase.Instance().LandfallContentDatabase, "m_combatMoves"));
             newmoves = (Dictionary<DatabaseID, GameObject>)Tool.GetField(ContentDatabase.Instance().LandfallContentDatabase, "m_combatMoves");
 
-            newmoves.Add(move2.GetComponentInChildren<SpecialAbility>().Entity.GUID, move2);
+            newmoves.Add(move.GetComponentInChildren<SpecialAbility>().Entity.GUID, move);
             EditorTools.SetField(ContentDatabase.Instance().LandfallContentDatabase, "m_combatMoves", newmoves);
-            moves.Add(move2);
+            moves.Add(move);
         }
 
-        public GameObject ReadMoveCanlog(ReaderTexttoJson move)
+        public GameObject ReadMoveCanlog(ReaderTexttoJson moveFile)
         {
             if (pool == null)
             {
@@ -493,55 +493,55 @@ namespace Move_Editor
             string sc = "";
             string setcolor = "True";
             string setparticle = "True";
-            move.json.TryGetValue("Name", out name);
+            moveFile.json.TryGetValue("Name", out name);
             EditorTools.Warning(name);
-            move.json.TryGetValue("ModID", out modid);
+            moveFile.json.TryGetValue("ModID", out modid);
             EditorTools.Warning(modid);
-            move.json.TryGetValue("ID", out id);
+            moveFile.json.TryGetValue("ID", out id);
             EditorTools.Warning(id);
-            move.json.TryGetValue("PerMove", out pername);
+            moveFile.json.TryGetValue("PerMove", out pername);
             EditorTools.Warning(pername);
-            move.json.TryGetValue("PerSpawn", out Spawn);
+            moveFile.json.TryGetValue("PerSpawn", out Spawn);
             EditorTools.Warning(Spawn);
-            move.json.TryGetValue("PerForce", out forcem);
+            moveFile.json.TryGetValue("PerForce", out forcem);
             EditorTools.Warning(forcem);
-            move.json.TryGetValue("PerUnitId", out unitid);
+            moveFile.json.TryGetValue("PerUnitId", out unitid);
             EditorTools.Warning(unitid);
-            move.json.TryGetValue("Color", out color);
+            moveFile.json.TryGetValue("Color", out color);
             EditorTools.Warning(color);
-            move.json.TryGetValue("CD", out cd);
+            moveFile.json.TryGetValue("CD", out cd);
             EditorTools.Warning(cd);
-            move.json.TryGetValue("Damage", out damage);
+            moveFile.json.TryGetValue("Damage", out damage);
             EditorTools.Warning(damage);
-            move.json.TryGetValue("SC", out sc);
+            moveFile.json.TryGetValue("SC", out sc);
             EditorTools.Warning(sc);
-            move.json.TryGetValue("SetColor?", out setcolor);
+            moveFile.json.TryGetValue("SetColor?", out setcolor);
             EditorTools.Warning(setcolor);
-            if (move.json.ContainsKey("UseParticle?"))
+            if (moveFile.json.ContainsKey("UseParticle?"))
             {
-                move.json.TryGetValue("UseParticle?", out setparticle);
+                moveFile.json.TryGetValue("UseParticle?", out setparticle);
                 EditorTools.Warning(setparticle);
             }
             GameObject per = new GameObject();
             permoves.TryGetValue(pername ?? "", out per);
             if (per == null)
                 return null;
-            GameObject move2 = UnityEngine.Object.Instantiate(per, pool.transform);
+            GameObject move = UnityEngine.Object.Instantiate(per, pool.transform);
 
-            move2.transform.SetParent(pool.transform);
-            EditorTools.SetHideFlags(move2, HideFlags.DontSave);
-            move2.GetComponentInChildren<SpecialAbility>().Entity.Name = name;
+            move.transform.SetParent(pool.transform);
+            EditorTools.SetHideFlags(move, HideFlags.DontSave);
+            move.GetComponentInChildren<SpecialAbility>().Entity.Name = name;
             int intmodid = 1;
             int intmoveid = 114514;
             int.TryParse(modid, out intmodid);
             int.TryParse(id, out intmoveid);
-            move2.GetComponentInChildren<SpecialAbility>().Entity.GUID = new DatabaseID(intmodid, intmoveid);
+            move.GetComponentInChildren<SpecialAbility>().Entity.GUID = new DatabaseID(intmodid, intmoveid);
 
-            move2.GetComponentInChildren<SpecialAbility>().Entity.SpriteIcon = GetSprite(name);
+            move.GetComponentInChildren<SpecialAbility>().Entity.SpriteIcon = GetSprite(name);
 
-            EditorTools.SetField(move2.GetComponentInChildren<CharacterItem>(), "m_showInEditor", true);
+            EditorTools.SetField(move.GetComponentInChildren<CharacterItem>(), "m_showInEditor", true);
 
-            move2.GetComponentInChildren<CharacterItem>().tags = new List<CharacterItem.Tag>(1)
+            move.GetComponentInChildren<CharacterItem>().tags = new List<CharacterItem.Tag>(1)
             {
                 new CharacterItem.Tag()
                 {
@@ -550,22 +550,22 @@ namespace Move_Editor
                 }
 
             };
-            Color Scolor = Color.white;
+            Color moveColor = Color.white;
             if (color != "" && color != null)
             {
                 if (string.IsNullOrEmpty(setcolor) || bool.Parse(setcolor))
                 {
-                    string[] colorss = color.Split(',');
-                    Scolor = new Color(float.Parse(colorss[0], CultureInfo.InvariantCulture), float.Parse(colorss[1], CultureInfo.InvariantCulture), float.Parse(colorss[2], CultureInfo.InvariantCulture));
-                    if (colorss.Length == 4)
-                        Scolor = new Color(float.Parse(colorss[0], CultureInfo.InvariantCulture), float.Parse(colorss[1], CultureInfo.InvariantCulture), float.Parse(colorss[2], CultureInfo.InvariantCulture), float.Parse(colorss[3], CultureInfo.InvariantCulture));
-                    EditorTools.SetColor(move2, Scolor, bool.Parse(setparticle));
+                    string[] channels = color.Split(',');
+                    moveColor = new Color(float.Parse(channels[0], CultureInfo.InvariantCulture), float.Parse(channels[1], CultureInfo.InvariantCulture), float.Parse(channels[2], CultureInfo.InvariantCulture));
+                    if (channels.Length == 4)
+                        moveColor = new Color(float.Parse(channels[0], CultureInfo.InvariantCulture), float.Parse(channels[1], CultureInfo.InvariantCulture), float.Parse(channels[2], CultureInfo.InvariantCulture), float.Parse(channels[3], CultureInfo.InvariantCulture));
+                    EditorTools.SetColor(move, moveColor, bool.Parse(setparticle));
                 }
             }
 
-            if (move2.GetComponentInChildren<SpawnObject>())
+            if (move.GetComponentInChildren<SpawnObject>())
             {
-                SpawnObject[] spawns = move2.GetComponentsInChildren<SpawnObject>();
+                SpawnObject[] spawns = move.GetComponentsInChildren<SpawnObject>();
                 for (int i = 0; i < spawns.Length; i++)
                 {
                     if (Spawn != null && perObjects.ContainsKey(Spawn))
@@ -574,9 +574,9 @@ namespace Move_Editor
             }
             if (sc != "" && sc != null)
             {
-                if (move2.GetComponentInChildren<AddScreensShake>())
+                if (move.GetComponentInChildren<AddScreensShake>())
                 {
-                    AddScreensShake[] screenShake = move2.GetComponentsInChildren<AddScreensShake>();
+                    AddScreensShake[] screenShake = move.GetComponentsInChildren<AddScreensShake>();
                     foreach (AddScreensShake ss in screenShake)
                     {
                         ss.amount = float.Parse(sc);
@@ -585,100 +585,100 @@ namespace Move_Editor
             }
             if (damage != "" && damage != null)
             {
-                if (move2.GetComponentInChildren<Explosion>() || move2.GetComponentInChildren<SpawnObject>() || move2.GetComponentInChildren<AddObjectEffect>() || move2.GetComponentInChildren<CollisionWeapon>() || move2.GetComponentInChildren<ExplosionAddEffect>())
+                if (move.GetComponentInChildren<Explosion>() || move.GetComponentInChildren<SpawnObject>() || move.GetComponentInChildren<AddObjectEffect>() || move.GetComponentInChildren<CollisionWeapon>() || move.GetComponentInChildren<ExplosionAddEffect>())
                 {
-                    if (move2.GetComponentInChildren<Explosion>())
+                    if (move.GetComponentInChildren<Explosion>())
                     {
-                        Explosion[] explosion = move2.GetComponentsInChildren<Explosion>();
-                        foreach (Explosion item in explosion)
+                        Explosion[] explosions = move.GetComponentsInChildren<Explosion>();
+                        foreach (Explosion item in explosions)
                         {
                             item.damage = float.Parse(damage);
                         }
                     }
-                    if (move2.GetComponentInChildren<SpawnObject>())
+                    if (move.GetComponentInChildren<SpawnObject>())
                     {
-                        SpawnObject[] spawnObject = move2.GetComponentsInChildren<SpawnObject>();
-                        foreach (SpawnObject item in spawnObject)
+                        SpawnObject[] spawnObjects = move.GetComponentsInChildren<SpawnObject>();
+                        foreach (SpawnObject item in spawnObjects)
                         {
                             item.objectToSpawn = UnityEngine.Object.Instantiate(item.objectToSpawn, pool.transform);
-                            EditorTools.SetColor(item.objectToSpawn, Scolor, bool.Parse(setparticle));
+                            EditorTools.SetColor(item.objectToSpawn, moveColor, bool.Parse(setparticle));
                             if (item.objectToSpawn.GetComponentInChildren<Explosion>())
                             {
-                                Explosion[] explosion = item.objectToSpawn.GetComponentsInChildren<Explosion>();
-                                foreach (Explosion item2 in explosion)
+                                Explosion[] explosions = item.objectToSpawn.GetComponentsInChildren<Explosion>();
+                                foreach (Explosion item2 in explosions)
                                 {
                                     item2.damage = float.Parse(damage);
                                 }
                             }
                             if (item.objectToSpawn.GetComponentInChildren<ExplosionAddEffect>())
                             {
-                                ExplosionAddEffect[] explosion = item.objectToSpawn.GetComponentsInChildren<ExplosionAddEffect>();
-                                foreach (ExplosionAddEffect item2 in explosion)
+                                ExplosionAddEffect[] addEffects = item.objectToSpawn.GetComponentsInChildren<ExplosionAddEffect>();
+                                foreach (ExplosionAddEffect item2 in addEffects)
                                 {
                                     item2.EffectPrefab = UnityEngine.Object.Instantiate(item2.EffectPrefab, pool.transform);
                                     item2.EffectPrefab.damageMultiplier = float.Parse(damage);
-                                    EditorTools.SetColor(item2.EffectPrefab.gameObject, Scolor, bool.Parse(setparticle));
+                                    EditorTools.SetColor(item2.EffectPrefab.gameObject, moveColor, bool.Parse(setparticle));
                                 }
                             }
                             if (item.objectToSpawn.GetComponentInChildren<AddObjectEffect>())
                             {
-                                AddObjectEffect[] explosion = item.objectToSpawn.GetComponentsInChildren<AddObjectEffect>();
-                                foreach (AddObjectEffect item2 in explosion)
+                                AddObjectEffect[] objectEffects = item.objectToSpawn.GetComponentsInChildren<AddObjectEffect>();
+                                foreach (AddObjectEffect item2 in objectEffects)
                                 {
                                     item2.EffectPrefab = UnityEngine.Object.Instantiate(item2.EffectPrefab, pool.transform);
                                     item2.EffectPrefab.damageMultiplier = float.Parse(damage);
-                                    EditorTools.SetColor(item2.EffectPrefab.gameObject, Scolor, bool.Parse(setparticle));
+                                    EditorTools.SetColor(item2.EffectPrefab.gameObject, moveColor, bool.Parse(setparticle));
                                 }
                             }
                         }
                     }
-                    if (move2.GetComponentInChildren<AddObjectEffect>())
+                    if (move.GetComponentInChildren<AddObjectEffect>())
                     {
-                        AddObjectEffect[] addObject = move2.GetComponentsInChildren<AddObjectEffect>();
-                        foreach (AddObjectEffect item in addObject)
+                        AddObjectEffect[] objectEffects = move.GetComponentsInChildren<AddObjectEffect>();
+                        foreach (AddObjectEffect item in objectEffects)
                         {
                             item.EffectPrefab = UnityEngine.Object.Instantiate(item.EffectPrefab, pool.transform);
                             item.EffectPrefab.damageMultiplier = float.Parse(damage);
-                            EditorTools.SetColor(item.EffectPrefab.gameObject, Scolor, bool.Parse(setparticle));
+                            EditorTools.SetColor(item.EffectPrefab.gameObject, moveColor, bool.Parse(setparticle));
                         }
                     }
-                    if (move2.GetComponentInChildren<CollisionWeapon>())
+                    if (move.GetComponentInChildren<CollisionWeapon>())
                     {
-                        CollisionWeapon[] collision = move2.GetComponentsInChildren<CollisionWeapon>();
+                        CollisionWeapon[] collision = move.GetComponentsInChildren<CollisionWeapon>();
                         foreach (CollisionWeapon item in collision)
                         {
                             item.damage = float.Parse(damage);
                         }
                     }
-                    if (move2.GetComponentInChildren<ExplosionAddEffect>())
+                    if (move.GetComponentInChildren<ExplosionAddEffect>())
                     {
-                        ExplosionAddEffect[] addObject = move2.GetComponentsInChildren<ExplosionAddEffect>();
-                        foreach (ExplosionAddEffect item in addObject)
+                        ExplosionAddEffect[] addEffects = move.GetComponentsInChildren<ExplosionAddEffect>();
+                        foreach (ExplosionAddEffect item in addEffects)
                         {
                             item.EffectPrefab = UnityEngine.Object.Instantiate(item.EffectPrefab, pool.transform);
                             item.EffectPrefab.damageMultiplier = float.Parse(damage);
-                            EditorTools.SetColor(item.gameObject, Scolor, bool.Parse(setparticle));
+                            EditorTools.SetColor(item.gameObject, moveColor, bool.Parse(setparticle));
                         }
                     }
                 }
 
             }
-            if (move2.GetComponentInChildren<DodgeMove>())
+            if (move.GetComponentInChildren<DodgeMove>())
             {
                 if (forcem != "" && forcem != null)
                 {
-                    DodgeMove[] dodgem = move2.GetComponentsInChildren<DodgeMove>();
+                    DodgeMove[] dodgem = move.GetComponentsInChildren<DodgeMove>();
                     foreach (DodgeMove item in dodgem)
                     {
                         item.forceMultiplier = float.Parse(forcem);
                     }
                 }
             }
-            if (move2.GetComponentInChildren<UnitSpawner>())
+            if (move.GetComponentInChildren<UnitSpawner>())
             {
                 if (unitid != "" && unitid != null)
                 {
-                    UnitSpawner[] unitSpawners = move2.GetComponentsInChildren<UnitSpawner>();
+                    UnitSpawner[] unitSpawners = move.GetComponentsInChildren<UnitSpawner>();
                     for (int i = 0; i < unitSpawners.Length; i++)
                     {
                         UnitBlueprint unit = unitSpawners[i].unitBlueprint;
@@ -689,7 +689,7 @@ namespace Move_Editor
             }
             if (cd != "" && cd != null)
             {
-                ConditionalEvent[] cdevents = move2.GetComponentsInChildren<ConditionalEvent>();
+                ConditionalEvent[] cdevents = move.GetComponentsInChildren<ConditionalEvent>();
                 foreach (ConditionalEvent cdevent in cdevents)
                 {
                     foreach (ConditionalEventInstance eventInstance in cdevent.events)
@@ -710,10 +710,10 @@ namespace Move_Editor
             }
             Dictionary<DatabaseID, GameObject> newmoves;
             newmoves = (Dictionary<DatabaseID, GameObject>)Tool.GetField(ContentDatabase.Instance().LandfallContentDatabase, "m_combatMoves");
-            newmoves.Add(move2.GetComponentInChildren<SpecialAbility>().Entity.GUID, move2);
+            newmoves.Add(move.GetComponentInChildren<SpecialAbility>().Entity.GUID, move);
             EditorTools.SetField(ContentDatabase.Instance().LandfallContentDatabase, "m_combatMoves", newmoves);
-            moves.Add(move2);
-            return move2;
+            moves.Add(move);
+            return move;
         }
     }
 }
