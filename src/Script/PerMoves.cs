@@ -35,7 +35,7 @@ public class PerMoves : MonoBehaviour
     private void OnValueChanged(int index)
     {
         Debug.Log(index);
-        var value = this.GetComponentInChildren<PerMoves>().permoves[this.GetComponentInChildren<Dropdown>().options[index].text];
+        var value = permoves[this.GetComponentInChildren<Dropdown>().options[index].text];
         if (value.GetComponentInChildren<SpawnObject>() && value.GetComponentInChildren<SpawnObject>().objectToSpawn && editorCore.PerObjectToSpawn.GetComponentInChildren<PerObjects>().perobjects.ContainsKey(value.GetComponentInChildren<SpawnObject>().objectToSpawn.name))
         {
             Debug.Log(value.GetComponentInChildren<SpawnObject>().objectToSpawn.name);

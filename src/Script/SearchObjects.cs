@@ -12,11 +12,10 @@ public class SearchObject : MonoBehaviour
     public GameObject dropdownper;
     public void OnValueChanged(string value)
     {
-        string a = value;
         List<string> list = new List<string>();
         foreach (string key in dropdownper.GetComponentInChildren<PerObjects>().perobjects.Keys)
         {
-            if (key.ToUpper().Contains(a.ToUpper()))
+            if (key.ToUpper().Contains(value.ToUpper()))
             {
                 list.Add(key);
             }

@@ -22,11 +22,11 @@ namespace Move_Editor.Script
                 return;
             }
             dropdownper.transform.GetChild(0).GetComponent<Text>().text = keys[0];
-            foreach (string key3 in keys)
+            foreach (string key in keys)
             {
-                Dropdown.OptionData optionData2 = new Dropdown.OptionData();
-                optionData2.text = key3;
-                dropdownper.gameObject.GetComponentInChildren<Dropdown>().options.Add(optionData2);
+                Dropdown.OptionData optionData = new Dropdown.OptionData();
+                optionData.text = key;
+                dropdownper.gameObject.GetComponentInChildren<Dropdown>().options.Add(optionData);
             }
             dropdownper.gameObject.GetComponentInChildren<Dropdown>().value = 0;
         }

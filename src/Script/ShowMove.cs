@@ -35,13 +35,11 @@ namespace Move_Editor.Script
             if(!(string.IsNullOrEmpty(editorCore.ModID.GetComponentInChildren<InputField>().text) ||
                  string.IsNullOrEmpty(editorCore.ID.GetComponentInChildren<InputField>().text)))
             {
-                int ModI = 0;
-                int ItI = 0;
-                string tex = editorCore.ModID.GetComponentInChildren<InputField>().text;
-                string tex2 = editorCore.ID.GetComponentInChildren<InputField>().text;
-                if (Int32.TryParse(tex, out ModI) && Int32.TryParse(tex2, out ItI))
+                int modId = 0;
+                int moveId = 0;
+                if (Int32.TryParse(editorCore.ModID.GetComponentInChildren<InputField>().text, out modId) && Int32.TryParse(editorCore.ID.GetComponentInChildren<InputField>().text, out moveId))
                 {
-                    DatabaseID key = new DatabaseID(ModI,ItI);
+                    DatabaseID key = new DatabaseID(modId,moveId);
                     Dictionary<DatabaseID, GameObject> dictionary = (Dictionary<DatabaseID, GameObject>)typeof(LandfallContentDatabase).GetField("m_combatMoves",
                         BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ContentDatabase.Instance().LandfallContentDatabase);
                     if (dictionary.ContainsKey(key))
