@@ -176,7 +176,6 @@ namespace Move_Editor
             allmoves = Directory.GetFiles(MovePath, "*.move");
             for (int i = 0; i < allmoves.Length; i++)
             {
-                List<string> moves = new List<string>();
                 StreamReader reader = new StreamReader(allmoves[i]);
                 ReaderTexttoJson moveFile = new ReaderTexttoJson(reader);
                 reader.Close();
@@ -217,7 +216,7 @@ namespace Move_Editor
 
             return Sprite.Create(
                 texture,
-                new Rect(0f, 0f, (float)texture.width, (float)texture.height),
+                new Rect(0f, 0f, texture.width, texture.height),
                 new Vector2(0.5f, 0.5f)
             );
         }
@@ -266,7 +265,7 @@ namespace Move_Editor
                 moveFile.json.TryGetValue("UseParticle?", out setparticle);
                 EditorTools.Warning(setparticle);
             }
-            GameObject per = new GameObject();
+            GameObject per;
             permoves.TryGetValue(pername ?? "", out per);
             if (per == null)
                 return;
@@ -522,7 +521,7 @@ namespace Move_Editor
                 moveFile.json.TryGetValue("UseParticle?", out setparticle);
                 EditorTools.Warning(setparticle);
             }
-            GameObject per = new GameObject();
+            GameObject per;
             permoves.TryGetValue(pername ?? "", out per);
             if (per == null)
                 return null;

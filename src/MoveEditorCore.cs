@@ -103,8 +103,7 @@ public class MoveEditorCore : MonoBehaviour
 		});
 		CheckMove.GetComponentInChildren<Button>().onClick.AddListener(delegate
 		{
-			string movePath = Move_Editor.MoveEditor.MovePath;
-			Process.Start("explorer.exe", movePath);
+			Process.Start("explorer.exe", Move_Editor.MoveEditor.MovePath);
 		});
 		ReLoad.GetComponentInChildren<Button>().onClick.AddListener(delegate
 		{

@@ -36,8 +36,8 @@ public class MoveLoader : MonoBehaviour
             MoveEditorCore editorCore = gameObject.AddComponent<MoveEditorCore>();
             editorCore.Init();
             List<UnitBlueprint> bluePrints = new List<UnitBlueprint>(DM.ContentDatabase.Instance().LandfallContentDatabase.GetUnitBlueprints());
-            var redUnits = bluePrints[0].Spawn(new Vector3(editorCore.RU.transform.position.x, editorCore.RU.transform.position.y, editorCore.RU.transform.position.z), editorCore.RU.transform.rotation, team: Team.Red);
-            var blueUnits = bluePrints[0].Spawn(new Vector3(editorCore.BU.transform.position.x, editorCore.BU.transform.position.y, editorCore.BU.transform.position.z), editorCore.BU.transform.rotation, team: Team.Blue);
+            var redUnits = bluePrints[0].Spawn(editorCore.RU.transform.position, editorCore.RU.transform.rotation, team: Team.Red);
+            var blueUnits = bluePrints[0].Spawn(editorCore.BU.transform.position, editorCore.BU.transform.rotation, team: Team.Blue);
             Landfall.TABS.Unit unitF = redUnits[0].GetComponentInChildren<Landfall.TABS.Unit>();
             Landfall.TABS.Unit unitE = blueUnits[0].GetComponentInChildren<Landfall.TABS.Unit>();
             unitF.gameObject.transform.SetParent(editorCore.RU.transform);

@@ -166,7 +166,7 @@ namespace Move_Editor.Script
                     UnitBlueprint val = unitSpawners[i].unitBlueprint;
                     foreach (IDatabaseEntity entity in LandfallUnitDatabase.GetDatabase().UnitList)
                     {
-                        UnitBlueprint blueprint = (UnitBlueprint)(object)entity;
+                        UnitBlueprint blueprint = (UnitBlueprint)entity;
                         if ((blueprint.Entity.GUID.m_ID == int.Parse(unitid)) && blueprint.Entity.GUID.m_modID == -2) val = blueprint;
 
                     }
