@@ -5,6 +5,7 @@ using System.Linq;
 using DM;
 using Landfall.TABS;
 using UnityEngine;
+using UnityEngine.Rendering;
 using System.Reflection;
 using HarmonyLib;
 using Landfall.TABS.GameState;
@@ -67,11 +68,11 @@ namespace Move_Editor
             Material material = new Material(Shader.Find("Standard"));
             material.SetOverrideTag("RenderType", "Transparent");
             material.SetFloat("_Mode", 3f);
-            material.SetInt("_SrcBlend", 5);
-            material.SetInt("_DstBlend", 10);
+            material.SetInt("_SrcBlend", (int)BlendMode.SrcAlpha);
+            material.SetInt("_DstBlend", (int)BlendMode.OneMinusSrcAlpha);
             material.EnableKeyword("_ALPHABLEND_ON");
             material.color = color;
-            material.renderQueue = 3000;
+            material.renderQueue = (int)RenderQueue.Transparent;
             foreach (var renderer in gameObject.GetComponentsInChildren<Renderer>()) 
             {
                 List<Material> list = new List<Material>();

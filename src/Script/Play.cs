@@ -6,6 +6,7 @@ using Landfall.TABS;
 using Move_Editor;
 using Move_Editor.Script;
 using UnityEngine;
+using UnityEngine.Rendering;
 using UnityEngine.UI;
 
 namespace Move_Editor.Script
@@ -183,7 +184,7 @@ namespace Move_Editor.Script
 
                     Material material = new Material(Shader.Find("Standard"));
                     material.color = color;
-                    material.renderQueue = 3000;
+                    material.renderQueue = (int)RenderQueue.Transparent;
                     Renderer[] renderers = gameObject2.GetComponentsInChildren<Renderer>();
                     foreach (Renderer renderer in renderers)
                     {
@@ -440,11 +441,11 @@ namespace Move_Editor.Script
                     Material material = new Material(Shader.Find("Standard"));
                     material.SetOverrideTag("RenderType", "Transparent");
                     material.SetFloat("_Mode", 3f);
-                    material.SetInt("_SrcBlend", 5);
-                    material.SetInt("_DstBlend", 10);
+                    material.SetInt("_SrcBlend", (int)BlendMode.SrcAlpha);
+                    material.SetInt("_DstBlend", (int)BlendMode.OneMinusSrcAlpha);
                     material.EnableKeyword("_ALPHABLEND_ON");
                     material.color = color;
-                    material.renderQueue = 3000;
+                    material.renderQueue = (int)RenderQueue.Transparent;
                     Renderer[] renderers = move.GetComponentsInChildren<Renderer>();
                     foreach (Renderer renderer in renderers)
                     {

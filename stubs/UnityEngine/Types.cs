@@ -242,3 +242,17 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine.Rendering
+{
+    public enum BlendMode
+    {
+        SrcAlpha = 5,
+        OneMinusSrcAlpha = 10
+    }
+
+    public enum RenderQueue
+    {
+        Transparent = 3000
+    }
+}
