@@ -143,11 +143,11 @@ public class MoveEditorCore : MonoBehaviour
 			TABSSceneManager.LoadMainMenu();
 		});
 	}
-	public static void SetShow(GameObject canva, MoveEditorCore core, MoveEditor_ShowOn.Type type)
+	public static void SetShow(GameObject control, MoveEditorCore core, MoveEditor_ShowOn.Type type)
 	{
 
-		MoveEditor_ShowOn move = canva.AddComponent<MoveEditor_ShowOn>();
-		move.editorCore = core;
-		move.type = type;
+		MoveEditor_ShowOn showOn = control.AddComponent<MoveEditor_ShowOn>();
+		showOn.editorCore = core;
+		showOn.type = type;
 	}
 }

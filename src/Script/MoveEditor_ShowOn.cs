@@ -12,23 +12,23 @@ namespace Move_Editor.Script
         {
             if (editorCore.PerMove.GetComponentInChildren<UnityEngine.UI.Dropdown>().options.Count == 0)
                 return;
-            GameObject naageui = editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<UnityEngine.UI.Dropdown>().options[editorCore.PerMove.GetComponentInChildren<UnityEngine.UI.Dropdown>().value].text];
-            if (naageui.GetComponentInChildren<UnitSpawner>() && type == Type.PerUnitSpawn)
+            GameObject perMove = editorCore.PerMove.GetComponentInChildren<PerMoves>().permoves[editorCore.PerMove.GetComponentInChildren<UnityEngine.UI.Dropdown>().options[editorCore.PerMove.GetComponentInChildren<UnityEngine.UI.Dropdown>().value].text];
+            if (perMove.GetComponentInChildren<UnitSpawner>() && type == Type.PerUnitSpawn)
             {
                 this.gameObject.GetComponent<CanvasGroup>().alpha = 1;
                 return;
             }
-            if (naageui.GetComponentInChildren<SpawnObject>() && type == Type.PerObjectSpawn)
+            if (perMove.GetComponentInChildren<SpawnObject>() && type == Type.PerObjectSpawn)
             {
                 this.gameObject.GetComponent<CanvasGroup>().alpha = 1;
                 return;
             }
-            if (naageui.GetComponentInChildren<ScreenShake>() && type == Type.Screen)
+            if (perMove.GetComponentInChildren<ScreenShake>() && type == Type.Screen)
             {
                 this.gameObject.GetComponent<CanvasGroup>().alpha = 1;
                 return;
             }
-            if (naageui.GetComponentInChildren<DodgeMove>() && type == Type.Force)
+            if (perMove.GetComponentInChildren<DodgeMove>() && type == Type.Force)
             {
                 this.gameObject.GetComponent<CanvasGroup>().alpha = 1;
                 return;
